@@ -1,0 +1,4 @@
+public interface GenericEventListener<TEvent, TArgument>
+{
+    void OnHandleEvent(TEvent eventType, TArgument args);
+}

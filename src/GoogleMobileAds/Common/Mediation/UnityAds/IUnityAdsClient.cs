@@ -1,0 +1,7 @@
+namespace GoogleMobileAds.Common.Mediation.UnityAds
+{
+    public interface IUnityAdsClient
+    {
+        void SetGDPRConsentMetaData(bool consent);
+    }
+}

@@ -1,0 +1,16 @@
+namespace GooglePlayGames
+{
+    using Com.Google.Android.Gms.Common.Api;
+    using Com.Google.Android.Gms.Games.Stats;
+    using GooglePlayGames.BasicApi;
+    using GooglePlayGames.BasicApi.Achievements;
+    using GooglePlayGames.BasicApi.Events;
+    using GooglePlayGames.BasicApi.Multiplayer;
+    using GooglePlayGames.BasicApi.SavedGame;
+    using GooglePlayGames.Native;
+    using GooglePlayGames.Native.Cwrapper;
+    using GooglePlayGames.Native.PInvoke;
+    using System;
+
+    internal delegate void ReportProgress(string id, double progress, Action<bool> callback);
+}

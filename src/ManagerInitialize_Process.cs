@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class ManagerInitialize_Process : IInitializeProcess
+{
+    public ManagerInitialize_Process(InitalizeManager initalizeManager) : base(initalizeManager)
+    {
+
+    }
+
+    public override E_PatchType PatchType
+    {
+        get
+        {
+            return E_PatchType.ManagerInitialize;
+        }
+    }
+
+    public override void Init()
+    {
+        base.Init();
+    }
+    public override void OnBegin()
+    {
+        m_state = E_PatchState.Processing;
+    }
+    public override void EndProcess(string reslutText)
+    {
+        m_initalizeManager.NextStep(E_PatchType.Signin);
+    }
+
+    public void CreateObject()
+    {
+        if (GameManager.Get == null)
+        {
+            GameObject GameManager = new GameObject("GameManager");
+            GameManager.AddComponent<GameManager>();
+        }
+
+        if (SoundManager.Get == null)
+        {
+            GameObject SoundManager = new GameObject("SoundManager");
+            SoundManager.AddComponent<SoundManager>();
+        }
+
+        AdMobManager.Get.Init();
+        m_state = E_PatchState.End;
+    }
+
+    public override void OnProcess()
+    {
+        if (m_state == E_PatchState.Begin)
+        {
+            OnBegin();
+        }
+        else if (m_state == E_PatchState.Processing)
+        {
+            CreateObject();
+        }
+        else if (m_state == E_PatchState.End)
+        {
+            EndProcess(null);
+        }
+    }
+}
