@@ -51,21 +51,21 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
 			{
 				continue;
 			}
-			else if (stagePropery.cellType <= CellType.Invader_Haeder_33)
+			else if (stagePropery.cellType <= CellType.Invader_Small)
 			{
-				CreateInvader(stagePropery, i);
+				CreateInvader(stagePropery, i, 0);
 			}
-			else if (stagePropery.cellType <= CellType.Brick_High_60)
+			else if (stagePropery.cellType <= CellType.Brick_Triangle270_Steel)
 			{
-				CreateBrick(stagePropery, i);
+				CreateBrick(stagePropery, i, 0);
 			}
 			else if (stagePropery.cellType == CellType.Ball_Add)
 			{
-				CreateAddBall (i);
+				CreateAddBall (i, 0);
 			}
 			else
 			{
-				CreatePickable(stagePropery.cellType, i);
+				CreatePickable(stagePropery.cellType, i, 0);
 			}
 		}
 	}

@@ -99,7 +99,7 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
         tmpScreenScale.x *= 0.25f;
         tmpScreenScale.y *= 0.25f;
         player.transform.localScale = tmpScreenScale;
-        player.SetInitBall(this.dbStage.ballCount, this.transform);
+        player.SetInitBall(this.dbStage.ballCount, this.transform, this.dbStage.number < 10001);
         
         ballToAddCount = 0;
         CreateBlocks();
@@ -156,11 +156,11 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
                 stageProperty = stageInfoProperty[stageInfoMap[stageLine][x]];    //스테이지정보에서 속성정보를 가져온다
                 
                 //속성정보에 맞는 모듈 블럭을 생성
-                if (stageProperty.cellType == CellType.Null)    //셀타입이 null이면 생성 안함
+                if (stageProperty.cellType == CellType.None)    //셀타입이 null이면 생성 안함
                     continue;
-                else if (stageProperty.cellType <= CellType.TriangleRight)  // 외계인은 아무것도 안부숨. 
+                else if (stageProperty.cellType <= CellType.Invader_Small)  // 외계인은 아무것도 안부숨. 
                     CreateInvader(stageProperty, x, this.dbStage.startLine - i);
-                else if (stageProperty.cellType <= CellType.TriangleRight2) // 벽돌의 종류들 
+                else if (stageProperty.cellType <= CellType.Brick_Triangle270_Steel) // 벽돌의 종류들 
                     CreateBrick(stageProperty, x, this.dbStage.startLine - i);
                 else if (stageProperty.cellType == CellType.Ball_Add)
                     CreateAddBall(x, this.dbStage.startLine - i);
@@ -191,11 +191,11 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
 
 
             //속성정보에 맞는 모듈 블럭을 생성
-            if (stageProperty.cellType == CellType.Null)         // Null이면 생성 안함
+            if (stageProperty.cellType == CellType.None)         // Null이면 생성 안함
                 continue;
-            else if (stageProperty.cellType <= CellType.TriangleRight)  // 외계인은 아무것도 안부숨. 
+            else if (stageProperty.cellType <= CellType.Invader_Small)  // 외계인은 아무것도 안부숨. 
                 CreateInvader(stageProperty, x, 0);
-            else if (stageProperty.cellType <= CellType.TriangleRight2) // 벽돌의 종류들 
+            else if (stageProperty.cellType <= CellType.Brick_Triangle270_Steel) // 벽돌의 종류들 
                 CreateBrick(stageProperty, x, 0);
             else if (stageProperty.cellType == CellType.Ball_Add)
                 CreateAddBall(x, 0);
@@ -543,8 +543,8 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
         // The leaderboards get the total score and the stage number, and achievements are checked
         // by stage number.
         UIPopupManager.Get.Show("UI_Stage_Success_Reslult", new object[] { totalPoint, star, dbStage.number });
-        GPGSManager.Get.ReportScore(GPGSIds.leaderboard_score, totalPoint);
-        GPGSManager.Get.ReportScore(GPGSIds.leaderboard_stage, dbStage.number);
+        GPGSManager.Get.ReportScore(GPGSIds.leaderboard_high_score, totalPoint);
+        GPGSManager.Get.ReportScore(GPGSIds.leaderboard_stage_clear, dbStage.number);
         GPGSManager.Get.AchievementsCheck(dbStage.number);
     }
 

@@ -31,7 +31,7 @@ public class SFXPlayer : MonoBehaviour
         m_audioSource.Play();
         this.transform.position = position;
     }
-    public void Play(float volume)
+    public void Play(float volume = 1)
     {
         if (FixinPlayCount < 1)
         {

@@ -107,14 +107,14 @@ public class UIPlay : UIPopup, IEventListener
         ItemBtnNumberTransform[(int)ItemType.Item_Ball_Reset - 1] = Utility.GetComponent<Transform>(itemBtns[(int)ItemType.Item_Ball_Reset - 1].transform, "number");
 
         // This button gets no click handler here, so it only shows its count and enabled state.
-        itemBtns[(int)ItemType.Item_Progress - 1] = Utility.GetComponent<Button>(StartTurnTransform, "Item_reset");
-        ItemBtnNumberTransform[(int)ItemType.Item_Progress - 1] = Utility.GetComponent<Transform>(itemBtns[(int)ItemType.Item_Progress - 1].transform, "number");
+        itemBtns[(int)ItemType.Item_Reset - 1] = Utility.GetComponent<Button>(StartTurnTransform, "Item_reset");
+        ItemBtnNumberTransform[(int)ItemType.Item_Reset - 1] = Utility.GetComponent<Transform>(itemBtns[(int)ItemType.Item_Reset - 1].transform, "number");
 
         // 복제상태종료
-        itemBtns[(int)ItemType.Item_Ball_Sync - 1] = null;
+        itemBtns[(int)ItemType.Item_DivisionBall - 1] = null;
 
         // 식물화상태종료
-        itemBtns[(int)ItemType.Item_Ball_Plant - 1] = null;
+        itemBtns[(int)ItemType.Item_ShieldBall - 1] = null;
 
         // Play
 

@@ -104,7 +104,7 @@ public class UIStageSuccessResult : UIPopup
 	private void GetCurrentItem (bool isFirstClear)
 	{
 		var stage = TableStage.Get.GetStage (stageId);
-		if (stage.rewardType == db.ItemType.Null || !isFirstClear)
+		if (stage.rewardType == db.ItemType.Item_None || !isFirstClear)
 		{
 			Utility.SetVisible (transformGift, false);
 		} else
