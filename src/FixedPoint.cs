@@ -182,7 +182,7 @@ public struct FixedPoint
 
 	public FixedPoint SquareRoot()
 	{
-		FixedPoint result = new FixedPoint((float)Mathi.Sqrt((uint)(RawValue*100)));
+		FixedPoint result = FromRawValue((int)Mathi.Sqrt((uint)(RawValue*100)));
 		return result;
 	}
 
