@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -95,20 +94,7 @@ public class GameTests
     [Fact]
     public void EachScreenClosesTheOneBefore()
     {
-        string testFolder = Path.GetDirectoryName(typeof(GameTests).Assembly.Location);
-        string configuration = Path.GetFileName(Path.GetDirectoryName(testFolder));
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.GetFullPath(Path.Combine(testFolder, "../../../../host/bin", configuration, "net10.0/Host.dll")))
-        {
-            RedirectStandardInput = true,
-            RedirectStandardOutput = true,
-        };
-        start.Environment["PERSISTENT_DATA_PATH"] = Directory.CreateTempSubdirectory().FullName;
-
-        Process host = Process.Start(start);
-        host.StandardInput.Write("wait 5\nclick BottomCenter/Btn_play\nwait 1\nshow\nclick Line/TopMenu/PauseBtn\nclick UI_IngamePause/Home\nwait 1\nshow\nquit\n");
-        host.StandardInput.Close();
-        string[] shown = host.StandardOutput.ReadToEnd().Split("> show");
-        host.WaitForExit();
+        string[] shown = HostRun.Run(HostRun.NewSaveFolder(), "wait 1", "click BottomCenter/Btn_play", "wait 1", "show", "click Line/TopMenu/PauseBtn", "click UI_IngamePause/Home", "wait 1", "show").Split("> show");
 
         Assert.Contains("UI_Play/Line/TopMenu/stage = \"Stage 1\"", shown[1]);
         Assert.Contains("BlockBreakBoard/", shown[1]);

@@ -1,48 +1,13 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static HostRun;
 
 // The start and the lobby's jobs, through the built host run as a process with a command script.
 public class StartTests
 {
-    // tests/bin/<configuration>/<framework>/ -> host/bin/<configuration>/<framework>/Host.dll
-    static string HostDll()
-    {
-        DirectoryInfo framework = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
-        DirectoryInfo root = framework.Parent.Parent.Parent.Parent;
-        return Path.Combine(root.FullName, "host", "bin", framework.Parent.Name, framework.Name, "Host.dll");
-    }
-
-    // A fresh folder for the save data, in the test output.
-    static string NewSaveFolder()
-    {
-        return Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "saves", Guid.NewGuid().ToString("N"))).FullName;
-    }
-
-    // Runs the game with its save data in folder on a command script; returns what it printed.
-    static string Host(string folder, string script)
-    {
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + HostDll() + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true };
-        start.Environment["PERSISTENT_DATA_PATH"] = folder;
-        using (Process host = Process.Start(start))
-        {
-            host.StandardInput.Write(script);
-            host.StandardInput.Close();
-            string output = host.StandardOutput.ReadToEnd();
-            host.WaitForExit();
-            return output;
-        }
-    }
-
-    // Waits until the lobby is up, then runs the commands.
-    static string Run(string folder, params string[] commands)
-    {
-        return Host(folder, "wait 4\n" + string.Join("\n", commands) + "\nquit\n");
-    }
-
     [Fact]
     public void StartShowsTheIntroStepsInOrderThenTheLobby()
     {
