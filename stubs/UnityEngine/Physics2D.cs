@@ -146,7 +146,8 @@ namespace UnityEngine
             return Casts(origin, radius, direction, distance, layerMask).FirstOrDefault();
         }
 
-        // A cast that starts inside a collider hits it at distance 0, its normal against the direction.
+        // A cast that starts inside a collider hits it at distance 0: a ray's normal is against its direction,
+        // a circle's is the normal of the face it came in through.
         private static IEnumerable<RaycastHit2D> Casts(Vector2 origin, float radius, Vector2 direction, float distance, int layerMask)
         {
             float length = MathF.Sqrt(direction.x * direction.x + direction.y * direction.y);
@@ -169,7 +170,7 @@ namespace UnityEngine
                 {
                     collider = collider,
                     point = new Vector2(px, py),
-                    normal = tIn < 0f ? new Vector2(-dx, -dy) : new Vector2(nx, ny),
+                    normal = tIn < 0f && radius == 0f ? new Vector2(-dx, -dy) : new Vector2(nx, ny),
                     distance = t,
                 });
             }
