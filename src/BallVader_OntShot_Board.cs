@@ -27,9 +27,6 @@ public class BallVader_OntShot_Board : BallVader_Stage_Board
 		base.SetBlockBreakBoard(StageIdx, isShowAd);
 
 		CFireBaseManager.Get._OneShotPlayCount = PlayerPrefs.GetInt("OneShotPlayCount",0);
-		// This increment is not saved; only the increment at game end is written to PlayerPrefs,
-		// so the stored count grows once per finished game.
-		CFireBaseManager.Get._OneShotPlayCount++;
 
 		EventManager.Get.SendGameEvent(GameEventType.UIScore, 0);
 		EventManager.Get.SendGameEvent(GameEventType.UIBestScore, GPGSManager.Get.GetPlayerPrefsScore("ONESHOT_LEADERBOARD_ID"));

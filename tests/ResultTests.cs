@@ -91,14 +91,17 @@ public class ResultTests
     [Fact]
     public void OneShotPlaysOneTurnThenShowsTheScoreAndTheBest()
     {
-        string[] shows = Shows(Run(NewSaveFolder(), "click BottomCenter/Btn_100ball", "wait 2", Shots("", 3, "200 600"),
-            "click TurnPlay/DownBallBtn", "wait 3", "show", "click UI_Stage_OneShot_Reslult/ResetBtn", "wait 2", "show"));
+        string output = Run(NewSaveFolder(), "click BottomCenter/Btn_100ball", "wait 2", Shots("", 3, "200 600"),
+            "click TurnPlay/DownBallBtn", "wait 3", "show", "click UI_Stage_OneShot_Reslult/ResetBtn", "wait 2", "show");
+        string[] shows = Shows(output);
 
         string score = Regex.Match(shows[0], "OneShot_Reslult/score_num = \"(.*)\"").Groups[1].Value;
         Assert.Matches("^[1-9]", score);
         Assert.Contains("OneShot_Reslult/best_score_num = \"" + score + "\"", shows[0]);
         Assert.Contains("oneshot/score_num = \"0\"", shows[1]);
         Assert.Contains("oneshot/best_score_num = \"" + score + "\"", shows[1]);
+        // The first finished one-shot game is counted once.
+        Assert.Contains("PlayCount=1 ", output);
     }
 
     [Fact]
