@@ -94,15 +94,15 @@ public class GameTests
     [Fact]
     public void EachScreenClosesTheOneBefore()
     {
-        string[] shown = HostRun.Run(HostRun.NewSaveFolder(), "wait 1", "click BottomCenter/Btn_play", "wait 1", "show", "click Line/TopMenu/PauseBtn", "click UI_IngamePause/Home", "wait 1", "show").Split("> show");
+        string[] shown = HostRun.Shows(HostRun.Run(HostRun.NewSaveFolder(), "wait 1", "click BottomCenter/Btn_play", "wait 1", "show", "click Line/TopMenu/PauseBtn", "click UI_IngamePause/Home", "wait 1", "show"));
 
-        Assert.Contains("UI_Play/Line/TopMenu/stage = \"Stage 1\"", shown[1]);
-        Assert.Contains("BlockBreakBoard/", shown[1]);
-        Assert.DoesNotContain("UI_Lobby/", shown[1]);
-        Assert.DoesNotContain("UI_Intro/", shown[1]);
+        Assert.Contains("UI_Play/Line/TopMenu/stage = \"Stage 1\"", shown[0]);
+        Assert.Contains("BlockBreakBoard/", shown[0]);
+        Assert.DoesNotContain("UI_Lobby/", shown[0]);
+        Assert.DoesNotContain("UI_Intro/", shown[0]);
 
-        Assert.Contains("UI_Lobby/BottomCenter/Btn_play [button]", shown[2]);
-        Assert.DoesNotContain("UI_Play/", shown[2]);
-        Assert.DoesNotContain("BlockBreakBoard/", shown[2]);
+        Assert.Contains("UI_Lobby/BottomCenter/Btn_play [button]", shown[1]);
+        Assert.DoesNotContain("UI_Play/", shown[1]);
+        Assert.DoesNotContain("BlockBreakBoard/", shown[1]);
     }
 }

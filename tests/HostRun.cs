@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 // Runs the built host (host/) as its own process on a command script, with its own save folder.
 static class HostRun
@@ -38,5 +39,19 @@ static class HostRun
     public static string Run(string folder, params string[] commands)
     {
         return Host(folder, "wait 4\n" + string.Join("\n", commands) + "\nquit\n");
+    }
+
+    // A save folder holding the given PlayerPrefs lines.
+    public static string Saved(string prefs)
+    {
+        string folder = NewSaveFolder();
+        File.WriteAllText(Path.Combine(folder, "PlayerPrefs.txt"), prefs);
+        return folder;
+    }
+
+    // What each show printed, in order.
+    public static string[] Shows(string output)
+    {
+        return output.Split("> show\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
     }
 }

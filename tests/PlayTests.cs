@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -10,16 +9,8 @@ public class PlayTests
     // A save folder whose player has cleared the given stages and holds the given items ("Item_Breaker,1,").
     static string Saved(int cleared, string items = "")
     {
-        string folder = NewSaveFolder();
         string stages = string.Concat(Enumerable.Range(1, cleared).Select(s => s + ",3,"));
-        File.WriteAllText(Path.Combine(folder, "PlayerPrefs.txt"), "s\tPlayerInfo\t" + items + stages + "\n");
-        return folder;
-    }
-
-    // What each show printed, in order.
-    static string[] Shows(string output)
-    {
-        return output.Split("> show\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
+        return HostRun.Saved("s\tPlayerInfo\t" + items + stages + "\n");
     }
 
     // Every brick of a show as "type_column:count", in the order the board holds them.

@@ -7,14 +7,6 @@ using static HostRun;
 // The ends of play (clear, loss, one-shot, endless) and the pause, through the built host run on a command script.
 public class ResultTests
 {
-    // A save folder holding the given PlayerPrefs lines.
-    static string Saved(string prefs)
-    {
-        string folder = NewSaveFolder();
-        File.WriteAllText(Path.Combine(folder, "PlayerPrefs.txt"), prefs);
-        return folder;
-    }
-
     // A shot at each screen pixel "X Y", each followed by the wait for its turn to end.
     static string Shots(string before, float wait, params string[] at)
     {
@@ -25,12 +17,6 @@ public class ResultTests
     static string Up(int turns, float wait = 6)
     {
         return Shots("", wait, Enumerable.Repeat("360 900", turns).ToArray());
-    }
-
-    // What each show printed, in order.
-    static string[] Shows(string output)
-    {
-        return output.Split("> show\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
     }
 
     // Stage 3 (three balls, reward: a breaker) with the add-ball item: two shots off the side walls clear it; one is spare.
