@@ -29,31 +29,17 @@ namespace Facebook.Unity
             public bool Cancelled { get; set; }
         }
 
-        public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn { get; private set; }
 
-        public static void Init(Action onInitComplete = null)
+        public static void Init()
         {
-            IsInitialized = true;
-            if (onInitComplete != null)
-            {
-                onInitComplete();
-            }
         }
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
-            Result result = new Result();
-            if (IsInitialized)
-            {
-                IsLoggedIn = true;
-                Debug.Log("Facebook: logged in (" + string.Join(", ", permissions) + ")");
-            }
-            else
-            {
-                result.Error = "FB.Init has not been called";
-            }
-            callback(result);
+            IsLoggedIn = true;
+            Debug.Log("Facebook: logged in (" + string.Join(", ", permissions) + ")");
+            callback(new Result());
         }
 
         public static void LogOut()
@@ -64,16 +50,8 @@ namespace Facebook.Unity
 
         public static void ShareLink(Uri contentURL, FacebookDelegate<IShareResult> callback)
         {
-            Result result = new Result();
-            if (IsInitialized)
-            {
-                Debug.Log("Facebook: shared " + contentURL);
-            }
-            else
-            {
-                result.Error = "FB.Init has not been called";
-            }
-            callback(result);
+            Debug.Log("Facebook: shared " + contentURL);
+            callback(new Result());
         }
     }
 }

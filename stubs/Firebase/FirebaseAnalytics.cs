@@ -14,7 +14,6 @@ namespace Firebase.Analytics
                 line += " " + parameter.Name + "=" + parameter.Value;
             }
 
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.AppendAllText(Path.Combine(Application.persistentDataPath, "analytics.log"), line + "\n");
             Debug.Log("Analytics: " + line);
         }

@@ -4,7 +4,6 @@ namespace GooglePlayGames.BasicApi
     public struct PlayGamesClientConfiguration
     {
         public bool IsRequestingAuthCode { get; private set; }
-        public bool EnableSavedGames { get; private set; }
 
         public class Builder
         {
@@ -16,9 +15,9 @@ namespace GooglePlayGames.BasicApi
                 return this;
             }
 
+            // Saved games are the cloud save stand-in's part; nothing to keep here.
             public Builder EnableSavedGames()
             {
-                configuration.EnableSavedGames = true;
                 return this;
             }
 

@@ -13,21 +13,11 @@ namespace UnityEngine
             Made.Add(component);
         }
 
-        // In creation order: the enabled ones on objects active in the scene (a prefab template is not in it).
+        // In creation order: the enabled ones on objects active in the scene (a prefab template never is).
         internal static List<T> All()
         {
             Made.RemoveAll(c => c == null);
-            HashSet<GameObject> roots = new HashSet<GameObject>(EngineLoop.RootObjects, ReferenceEqualityComparer.Instance);
-            return Made.FindAll(c => (!(c is Behaviour b) || b.enabled) && c.gameObject.activeInHierarchy && roots.Contains(Root(c.transform).gameObject));
-        }
-
-        private static Transform Root(Transform t)
-        {
-            while (t.parent != null)
-            {
-                t = t.parent;
-            }
-            return t;
+            return Made.FindAll(c => (!(c is Behaviour b) || b.enabled) && c.gameObject.activeInHierarchy);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace UnityEngine.SocialPlatforms
         }
 
         // Signs the player in at once.
-        public virtual void Authenticate(Action<bool, string> callback)
+        public void Authenticate(Action<bool, string> callback)
         {
             authenticated = true;
             callback?.Invoke(true, "");
@@ -48,7 +48,7 @@ namespace UnityEngine.SocialPlatforms
     {
         private readonly LocalUser user = new LocalUser();
 
-        public virtual ILocalUser localUser
+        public ILocalUser localUser
         {
             get { return user; }
         }
@@ -73,20 +73,20 @@ namespace UnityEngine.SocialPlatforms
             }
         }
 
-        public virtual void ReportScore(long score, string board, Action<bool> callback)
+        public void ReportScore(long score, string board, Action<bool> callback)
         {
             bool done = Keep("Leaderboard", board, score);
             callback?.Invoke(done);
         }
 
-        public virtual void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             bool done = Keep("Achievement", achievementID, progress);
             callback?.Invoke(done);
         }
 
         // The local player's kept score of that board, if any.
-        public virtual void LoadScores(string leaderboardID, Action<IScore[]> callback)
+        public void LoadScores(string leaderboardID, Action<IScore[]> callback)
         {
             List<IScore> scores = new List<IScore>();
             if (localUser.authenticated && Kept.TryGetValue("Leaderboard\t" + leaderboardID, out double best))
@@ -96,12 +96,12 @@ namespace UnityEngine.SocialPlatforms
             callback(scores.ToArray());
         }
 
-        public virtual void ShowAchievementsUI()
+        public void ShowAchievementsUI()
         {
             Show("Achievement");
         }
 
-        public virtual void ShowLeaderboardUI()
+        public void ShowLeaderboardUI()
         {
             Show("Leaderboard");
         }
@@ -118,7 +118,6 @@ namespace UnityEngine.SocialPlatforms
             if (!kept.TryGetValue(key, out double best) || value > best)
             {
                 kept[key] = value;
-                Directory.CreateDirectory(Application.persistentDataPath);
                 File.WriteAllLines(FilePath, kept.Select(p => p.Key + "\t" + p.Value.ToString(CultureInfo.InvariantCulture)));
             }
             return true;
