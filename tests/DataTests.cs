@@ -12,12 +12,6 @@ public class DataTests
 {
     static readonly byte[] Key = (byte[])typeof(TableLoader).GetField("encryptKey", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
-    static DataTests()
-    {
-        if (Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") == null)
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
-    }
-
     [Theory]
     [InlineData("Settings")]
     [InlineData("Stage")]
@@ -77,7 +71,7 @@ public class DataTests
     [Fact]
     public void EveryStageMapUsesItsPropertiesAndEveryCellTypeAppears()
     {
-        MakeGameManager();
+        new ManagerInitialize_Process(null).CreateObject();
         HashSet<CellType> seen = new HashSet<CellType>();
         List<int> numbers = new List<int> { TableStage.Get.GetOneShotStageNumber(), TableStage.Get.GetInfiniteStageNumber() };
         for (int number = 1; number <= TableStage.Get.GetStageSize(); number++)
@@ -143,7 +137,7 @@ public class DataTests
     [Fact]
     public void GroupLastIndexStopsAtTheLastStage()
     {
-        MakeGameManager();
+        new ManagerInitialize_Process(null).CreateObject();
         int last = TableStage.Get.GetStageSize();
         bool isFirstClear = GameManager.Get.ClearStage(last, 3);
         Assert.Equal(last, GameManager.Get.GroupLastIndex());
@@ -154,12 +148,5 @@ public class DataTests
             GameManager.Get.playerInfo.dictionaryStageClear.Remove(last);
             GameManager.Get.SavePlayerInfo();
         }
-    }
-
-    static void MakeGameManager()
-    {
-        // As ManagerInitialize_Process.CreateObject does.
-        if (GameManager.Get == null)
-            new GameObject("GameManager").AddComponent<GameManager>();
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,12 +6,6 @@ using Xunit;
 // The game's own missing parts: the event sending, the player's data and the screens' hand-over.
 public class GameTests
 {
-    static GameTests()
-    {
-        if (Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") == null)
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
-    }
-
     class Listener : IEventListener
     {
         public int count;
@@ -42,11 +35,12 @@ public class GameTests
         Assert.Equal(2, staying.count);
     }
 
-    // A fresh world and a GameManager made as ManagerInitialize_Process does; it reads PlayerPrefs anew.
+    // A fresh world and the managers the start makes; the GameManager reads PlayerPrefs anew.
     static GameManager StartGameManager()
     {
         EngineLoop.Reset();
-        return new GameObject("GameManager").AddComponent<GameManager>();
+        new ManagerInitialize_Process(null).CreateObject();
+        return GameManager.Get;
     }
 
     [Fact]
