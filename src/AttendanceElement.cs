@@ -42,9 +42,7 @@ public class AttendanceElement : MonoBehaviour {
         DB_Item itemDB = TableItem.Get.GetItem(attendanceReward_database.rewardType);
         Item_Image.sprite = ResourceLoader.Get.GetLoadResourcesImage(itemDB.iconName);
 
-        // Only the day-of-month is compared, so claiming is blocked when the last check-in shares
-        // today's day number, e.g. the 5th of any earlier month also counts as today.
-        bool isGetItem = System.DateTime.UtcNow.Day - GameManager.Get.Last_Attendance_Date.Day == 0 ? false : true;
+        bool isGetItem = GameManager.Get.IsAttendReward();
 
         // The claimable slot is the attendance count modulo 7, e.g. 9 days attended makes slot 2
         // (day 3) active.

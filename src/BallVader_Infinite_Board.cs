@@ -217,9 +217,9 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
 
 		int stagePercentage = UnityEngine.Random.Range(0, 100);
 
-		// Range(0, 100) yields 0 to 99; a ship is allowed when the roll is at most percentage,
+		// Range(0, 100) yields 0 to 99; a ship is allowed when the roll is below percentage,
 		// then only on turns that are multiples of turnCycle.
-		if (stagePercentage > percentage)
+		if (stagePercentage >= percentage)
 		{
 			return;
 		}

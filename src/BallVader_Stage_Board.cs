@@ -235,12 +235,12 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
     {
         // The prefab index is the cellType value minus 1, so invader cellType 1 loads "Invader_0".
         CellInvader cellInvader = Instantiate(ResourceLoader.Get.GetLoadResources($"Invader_{(int)stageProperty.cellType - 1}")).GetComponent<CellInvader>();
+        cellInvader.SetProperty(stageProperty);
         cellInvader.SetHitableType(stageProperty.cellType);
         cellInvader.transform.parent = transform; 
         cellInvader.transform.localScale = GameManager.Get.ScreenScale;
         cellInvader.name = cellInvader.name + "_" + x.ToString();
 
-        cellInvader.SetProperty(stageProperty);
         cellInvader.SetCount(stageProperty.count);
         // Scale, property and count are set before the position. The cell is then added to both
         // cells and cellInvaderList, and RemovePickable has to remove it from both.
@@ -441,10 +441,10 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
         if (isSpaceShip)
             return;
 
-        // The spaceship spawns when a roll from 0 to 99 is at or below the percentage, so a
-        // setting of 10 gives 11 winning values out of 100. isSpaceShipCreate keeps it to one
+        // The spaceship spawns when a roll from 0 to 99 is below the percentage, so a
+        // setting of 10 gives 10 winning values out of 100. isSpaceShipCreate keeps it to one
         // spaceship until SpaceShip_Delete is received.
-        if (Random.Range(0, 100) > TableSettings.Get.SpaceShip_Create_Percentage || isSpaceShipCreate)
+        if (Random.Range(0, 100) >= TableSettings.Get.SpaceShip_Create_Percentage || isSpaceShipCreate)
         {
             return;
         }

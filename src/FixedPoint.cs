@@ -296,9 +296,9 @@ public struct FixedPoint
 			bool isMinus = '-' == p1[0];
 
 			int rawValue = Mathi.IntToBigInt(int.Parse(p1));
-			// The fraction text is read as a count of hundredths, so two digits are expected:
-			// "1.25" gives raw 125 and "-0.25" gives raw -25.
-			int fractionValue = int.Parse(temp[1]);
+			// The fraction text is read as hundredths from its first two digits: "1.25" gives raw
+			// 125, "-0.5" gives raw -50 and "0.125" gives raw 12.
+			int fractionValue = int.Parse((temp[1] + "0").Substring(0, 2));
 
 			if(0 < rawValue || (0 == rawValue && false == isMinus))
 			{

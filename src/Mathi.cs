@@ -114,9 +114,9 @@ public static class Mathi
 
 	public static int CeilToInt(FixedPoint value)
 	{
-		// For values of zero or more, adding 0.99 and then truncating rounds up: 1.01 gives 2,
-		// while 1.00 stays 1.
-		return (value + FixedPoint.PointNineNine).ToInt();
+		// For values above zero, adding 0.99 and then truncating rounds up: 1.01 gives 2, while
+		// 1.00 stays 1. Truncating alone rounds the others up: -1.50 gives -1.
+		return value > FixedPoint.Zero ? (value + FixedPoint.PointNineNine).ToInt() : value.ToInt();
 	}
 
 	/// <summary>

@@ -34,7 +34,7 @@ public class UILogin : UIPopup
                     if (success)
                     {
                         Login.gameObject.SetActive(true);
-                        GPGSManager.Get.LoadOneShotScore("YOUR_LEADERBOARD_ID");
+                        GPGSManager.Get.LoadOneShotScore("ONESHOT_LEADERBOARD_ID");
                         SigninText.text = TableText.Get.GetUIText("SignOut");
                     }
                 });

@@ -254,7 +254,7 @@ public class UISetting : UIPopup
 
 	public void OnClickClose ()
 	{
-		gameObject.SetActive (false);
+		Close ();
 	}
 
 	private void UpdateFacebookBtn (bool isLogin)

@@ -109,18 +109,29 @@ public class StartTests
         Assert.Contains("UI_AttendanceReward/Day_01 [button, off]", output);
 
         Assert.DoesNotContain("UI_AttendanceReward", Run(folder, "show"));
+
+        // A check-in on the same day of the month a year ago leaves today open.
+        string yearAgo = DateTime.UtcNow.AddYears(-1).ToBinary().ToString();
+        folder = Saved("s\tLast_Attendance_Date\t" + yearAgo + "\ni\tAttendanceDay\t1\n");
+        Assert.Contains("UI_AttendanceReward/Day_02 [button]", Run(folder, "show", "click Day_02"));
+        Assert.Contains("i\tAttendanceDay\t2", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.txt")));
     }
 
     [Fact]
     public void SignInPopupSignsOutAndShowsBoards()
     {
-        string output = Run(NewSaveFolder(), "click Bottom_login", "show", "click UI_Login/Leaderboard", "click UI_Login/Achievement", "click UI_Login/Login", "show");
+        string folder = NewSaveFolder();
+        File.WriteAllText(Path.Combine(folder, "social.txt"), "Leaderboard\tONESHOT_LEADERBOARD_ID\t999\n");
+        string output = Run(folder, "click Bottom_login", "show", "click UI_Login/Leaderboard", "click UI_Login/Achievement", "click UI_Login/Login", "show",
+            "click UI_Login/Leaderboard", "back", "click Btn_100ball", "wait 2", "show");
 
         Assert.Contains("UI_Login/Login/Text = \"Sign Out\"", output);
         Assert.Contains("Leaderboards:", output);
         Assert.Contains("Achievements:", output);
         Assert.Contains("PlayGames: signed out", output);
         Assert.Contains("UI_Login/Login/Text = \"Sign In\"", output);
+        // Signing in again loads the one-shot best from the board.
+        Assert.Contains("oneshot/best_score_num = \"999\"", output);
     }
 
     [Fact]
@@ -164,9 +175,12 @@ public class StartTests
     [Fact]
     public void LoadWithoutCloudDataShowsAMessage()
     {
-        string output = Run(NewSaveFolder(), "click Btn_setup", "click UI_Setting/Load", "show", "click button_03", "show");
+        string output = Run(NewSaveFolder(), "click UI_AttendanceReward/ok", "click Btn_setup", "click UI_Setting/Load", "show", "click button_03", "wait 0.2", "back", "show");
 
         Assert.Contains("UI_Message/Text = \"No Data saved to the cloud\"", output);
-        Assert.DoesNotContain("UI_Message", output.Substring(output.LastIndexOf("> show")));
+        string last = output.Substring(output.LastIndexOf("> show"));
+        Assert.DoesNotContain("UI_Message", last);
+        // Settings closed with the message, so back asks to quit.
+        Assert.Contains("UI_Quit/Yes [button]", last);
     }
 }

@@ -29,17 +29,22 @@ public class UtilTests
         Assert.Equal(-1, F("-1.50").ToInt());
         Assert.Equal(2, Mathi.CeilToInt(F("1.01")));
         Assert.Equal(1, Mathi.CeilToInt(F("1.00")));
+        Assert.Equal(-1, Mathi.CeilToInt(F("-1.00")));
+        Assert.Equal(-1, Mathi.CeilToInt(F("-1.50")));
         Assert.Equal(2, Mathi.PercentCeil(7, 15));
         Assert.Equal(15, Mathi.Round(17, 5));
         Assert.Equal(20, Mathi.Round(18, 5));
     }
 
     [Fact]
-    public void ParseAndToStringKeepTheSignBelowOne()
+    public void ParseReadsHundredthsAndToStringKeepsTheSignBelowOne()
     {
         Assert.Equal(-25, F("-0.25").RawValue);
         Assert.Equal(-125, F("-1.25").RawValue);
         Assert.Equal(300, F("3").RawValue);
+        Assert.Equal(150, F("1.5").RawValue);
+        Assert.Equal(-50, F("-0.5").RawValue);
+        Assert.Equal(12, F("0.125").RawValue);
         Assert.Equal("-0.05", FixedPoint.FromRawValue(-5).ToString());
     }
 
