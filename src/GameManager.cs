@@ -286,7 +286,8 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void AddRandomItem()
     {
-        ItemType itemType = (ItemType)UnityEngine.Random.Range((int)ItemType.Item_Breaker, (int)ItemType.GameCash);
+        ItemType[] usableItems = { ItemType.Item_Breaker, ItemType.Item_AddBall, ItemType.Item_Ball_Reset, ItemType.Item_Reset };
+        ItemType itemType = usableItems[UnityEngine.Random.Range(0, usableItems.Length)];
         GetItem(itemType.ToString(), 1);
 
         Last_AD_rewardVideo_Time = DateTime.Now.AddSeconds(RewardVideoCoolTime);

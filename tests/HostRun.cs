@@ -49,6 +49,12 @@ static class HostRun
         return folder;
     }
 
+    // A save folder whose player has cleared stages 1 to cleared and holds the given items ("Item_Breaker,1,").
+    public static string Saved(int cleared, string items = "")
+    {
+        return Saved("s\tPlayerInfo\t" + items + string.Concat(Enumerable.Range(1, cleared).Select(s => s + ",3,")) + "\n");
+    }
+
     // What each show printed, in order.
     public static string[] Shows(string output)
     {

@@ -6,13 +6,6 @@ using static HostRun;
 // A stage's play: shots, bricks, pickables, invaders, add-balls, score, stars, items and the recall, through the built host.
 public class PlayTests
 {
-    // A save folder whose player has cleared the given stages and holds the given items ("Item_Breaker,1,").
-    static string Saved(int cleared, string items = "")
-    {
-        string stages = string.Concat(Enumerable.Range(1, cleared).Select(s => s + ",3,"));
-        return HostRun.Saved("s\tPlayerInfo\t" + items + stages + "\n");
-    }
-
     // Every brick of a show as "type_column:count", in the order the board holds them.
     static string[] Bricks(string show)
     {

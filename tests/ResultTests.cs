@@ -19,17 +19,17 @@ public class ResultTests
         return Shots("", wait, Enumerable.Repeat("360 900", turns).ToArray());
     }
 
-    // Stage 3 (three balls, reward: a breaker) with the add-ball item: two shots off the side walls clear it; one is spare.
-    static readonly string ClearStage3 = Shots("click StartTurn/AddBall\n", 6, "200 600", "520 600", "200 600");
+    // Stage 3 (three balls, reward: a breaker) or stage 50 (seven) with the add-ball item: two shots off the side walls clear it; one is spare.
+    static readonly string Clear = Shots("click StartTurn/AddBall\n", 6, "200 600", "520 600", "200 600");
 
     [Fact]
     public void ClearingAStageShowsScoreAndStarsGivesTheRewardOnceAndOpensTheNext()
     {
         string folder = Saved("s\tPlayerInfo\tItem_AddBall,20,1,3,2,3,\n");
-        string[] shows = Shows(Run(folder, "click UIStageCell_0/Stage_03", "wait 2", ClearStage3, "show",
-            "click UI_Stage_Success_Reslult/ResetBtn", "wait 2", "show", ClearStage3, "show",
+        string[] shows = Shows(Run(folder, "click UIStageCell_0/Stage_03", "wait 2", Clear, "show",
+            "click UI_Stage_Success_Reslult/ResetBtn", "wait 2", "show", Clear, "show",
             "click UI_Stage_Success_Reslult/HomeBtn", "wait 2", "show",
-            "click UIStageCell_0/Stage_03", "wait 2", ClearStage3, "click UI_Stage_Success_Reslult/NextBtn", "wait 2", "show"));
+            "click UIStageCell_0/Stage_03", "wait 2", Clear, "click UI_Stage_Success_Reslult/NextBtn", "wait 2", "show"));
 
         Assert.Matches("Success_Reslult/score_01 = \"[1-9]", shows[0]);
         Assert.Contains("Success_Reslult/star_03_on/Text", shows[0]);
@@ -44,6 +44,14 @@ public class ResultTests
         Assert.Contains("UIStageCell_0/Stage_03/Star = \"★★★\"", shows[3]);
         Assert.Contains("UIStageCell_0/Stage_04 [button]", shows[3]);
         Assert.Contains("TopMenu/stage = \"Stage 4\"", shows[4]);
+
+        // Stage 50, the last, earns the first achievement; the lobby lists the stages up to it and no further.
+        string last = Run(Saved(49, "Item_AddBall,20,"), "click UIStageCell_9/Stage_05", "wait 2", Clear, "show",
+            "click UI_Stage_Success_Reslult/HomeBtn", "wait 2", "click Bottom_login", "click UI_Login/Achievement", "show");
+        Assert.Contains("UI_Stage_Success_Reslult/NextBtn [button, off]", last);
+        Assert.Contains("Achievements: ACHIEVEMENT_ID_STAGE_50", last);
+        Assert.Contains("UIStageCell_9/Stage_05/Star = \"★★★\"", last);
+        Assert.DoesNotContain("UIStageCell_10", last);
     }
 
     [Fact]

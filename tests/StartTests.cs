@@ -139,7 +139,7 @@ public class StartTests
     {
         string output = Run(NewSaveFolder(), "click Bottom_adv", "show");
 
-        Assert.Contains("UI_MessageIcon/Name", output);
+        Assert.Matches("UI_MessageIcon/Name = \"(Breaker|Add Balls|Recall Balls|Undo Last Turn)\"", output);
         Assert.Contains("TopRight/Bottom_adv [button, off]", output);
         Assert.Matches("Bottom_adv/Timer = \"(300|299)\"", output);
     }
