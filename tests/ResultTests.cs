@@ -20,16 +20,16 @@ public class ResultTests
     }
 
     // Stage 3 (three balls, reward: a breaker) or stage 50 (seven) with the add-ball item: two shots off the side walls clear it; one is spare.
-    static readonly string Clear = Shots("click StartTurn/AddBall\n", 6, "200 600", "520 600", "200 600");
+    static readonly string ClearWithTheAddBall = Shots("click StartTurn/AddBall\n", 6, "200 600", "520 600", "200 600");
 
     [Fact]
     public void ClearingAStageShowsScoreAndStarsGivesTheRewardOnceAndOpensTheNext()
     {
         string folder = Saved("s\tPlayerInfo\tItem_AddBall,20,1,3,2,3,\n");
-        string[] shows = Shows(Run(folder, "click UIStageCell_0/Stage_03", "wait 2", Clear, "show",
-            "click UI_Stage_Success_Reslult/ResetBtn", "wait 2", "show", Clear, "show",
+        string[] shows = Shows(Run(folder, "click UIStageCell_0/Stage_03", "wait 2", ClearWithTheAddBall, "show",
+            "click UI_Stage_Success_Reslult/ResetBtn", "wait 2", "show", ClearWithTheAddBall, "show",
             "click UI_Stage_Success_Reslult/HomeBtn", "wait 2", "show",
-            "click UIStageCell_0/Stage_03", "wait 2", Clear, "click UI_Stage_Success_Reslult/NextBtn", "wait 2", "show"));
+            "click UIStageCell_0/Stage_03", "wait 2", ClearWithTheAddBall, "click UI_Stage_Success_Reslult/NextBtn", "wait 2", "show"));
 
         Assert.Matches("Success_Reslult/score_01 = \"[1-9]", shows[0]);
         Assert.Contains("Success_Reslult/star_03_on/Text", shows[0]);
@@ -46,7 +46,7 @@ public class ResultTests
         Assert.Contains("TopMenu/stage = \"Stage 4\"", shows[4]);
 
         // Stage 50, the last, earns the first achievement; the lobby lists the stages up to it and no further.
-        string last = Run(Saved(49, "Item_AddBall,20,"), "click UIStageCell_9/Stage_05", "wait 2", Clear, "show",
+        string last = Run(Saved(49, "Item_AddBall,20,"), "click UIStageCell_9/Stage_05", "wait 2", ClearWithTheAddBall, "show",
             "click UI_Stage_Success_Reslult/HomeBtn", "wait 2", "click Bottom_login", "click UI_Login/Achievement", "show");
         Assert.Contains("UI_Stage_Success_Reslult/NextBtn [button, off]", last);
         Assert.Contains("Achievements: ACHIEVEMENT_ID_STAGE_50", last);
