@@ -46,7 +46,6 @@ namespace GoogleMobileAds.Api
     public enum AdPosition
     {
         Top,
-        Bottom,
         Center,
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Application, SystemInfo, SystemLanguage, RuntimePlatform): a headless player.
+// Stand-in for the Unity engine (UnityEngine.Application, SystemInfo, SystemLanguage): a headless player.
 using System;
 using System.IO;
 
@@ -14,11 +14,6 @@ namespace UnityEngine
 		ChineseSimplified = 40,
 		ChineseTraditional = 41,
 		Unknown = 42,
-	}
-
-	public enum RuntimePlatform
-	{
-		LinuxPlayer = 13,
 	}
 
 	public static class Application
@@ -42,8 +37,6 @@ namespace UnityEngine
 		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
 		public static int targetFrameRate { get; set; } = -1;
 

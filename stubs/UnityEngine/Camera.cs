@@ -21,8 +21,6 @@ namespace UnityEngine
             Live<Camera>.Add(this);
         }
 
-        public bool orthographic { get; set; } = true;
-
         // Half the height of the view in world units.
         public float orthographicSize { get; set; } = 5f;
 

@@ -75,17 +75,6 @@ namespace UnityEngine
 			return m_Components.Find(c => type.IsInstanceOfType(c));
 		}
 
-		public T[] GetComponents<T>()
-		{
-			List<T> found = new List<T>();
-			foreach (Component c in m_Components)
-			{
-				if (c is T t)
-					found.Add(t);
-			}
-			return found.ToArray();
-		}
-
 		public T AddComponent<T>() where T : Component
 		{
 			return (T)AddComponent(typeof(T));

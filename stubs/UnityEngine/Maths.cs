@@ -208,8 +208,6 @@ namespace UnityEngine
 	{
 		static System.Random generator = new System.Random();
 
-		public static void InitState(int seed) { generator = new System.Random(seed); }
-
 		// 0 .. 1, both included.
 		public static float value { get { return (float)(generator.Next(0x1000001) / (double)0x1000000); } }
 

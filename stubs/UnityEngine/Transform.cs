@@ -170,73 +170,48 @@ namespace UnityEngine
 		}
 	}
 
+	// Anchors and pivot at the centre, as every RectTransform here has them.
 	public sealed class RectTransform : Transform
 	{
-		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 sizeDelta { get; set; }
-
-		// The parent rect's point the anchored position is measured from.
-		Vector2 AnchorReference
-		{
-			get
-			{
-				RectTransform p = m_Parent as RectTransform;
-				if (p == null)
-					return Vector2.zero;
-				Rect r = p.rect;
-				Vector2 a = anchorMin + Vector2.Scale(anchorMax - anchorMin, pivot);
-				return new Vector2(r.x + r.width * a.x, r.y + r.height * a.y);
-			}
-		}
 
 		// Centred on the pivot.
 		public Rect rect
 		{
-			get
-			{
-				RectTransform p = m_Parent as RectTransform;
-				Vector2 size = sizeDelta + (p == null ? Vector2.zero : Vector2.Scale(p.rect.size, anchorMax - anchorMin));
-				return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
-			}
+			get { return new Rect(-0.5f * sizeDelta.x, -0.5f * sizeDelta.y, sizeDelta.x, sizeDelta.y); }
 		}
 
 		public Vector2 anchoredPosition
 		{
-			get { return (Vector2)localPosition - AnchorReference; }
-			set
-			{
-				Vector2 p = value + AnchorReference;
-				localPosition = new Vector3(p.x, p.y, localPosition.z);
-			}
+			get { return localPosition; }
+			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		}
 
 		public Vector3 anchoredPosition3D
 		{
-			get { Vector2 p = anchoredPosition; return new Vector3(p.x, p.y, localPosition.z); }
-			set { anchoredPosition = value; localPosition = new Vector3(localPosition.x, localPosition.y, value.z); }
+			get { return localPosition; }
+			set { localPosition = value; }
 		}
 
 		public Vector2 offsetMin
 		{
-			get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
+			get { return anchoredPosition - sizeDelta * 0.5f; }
 			set
 			{
 				Vector2 offset = value - offsetMin;
 				sizeDelta -= offset;
-				anchoredPosition += Vector2.Scale(offset, Vector2.one - pivot);
+				anchoredPosition += offset * 0.5f;
 			}
 		}
 
 		public Vector2 offsetMax
 		{
-			get { return anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); }
+			get { return anchoredPosition + sizeDelta * 0.5f; }
 			set
 			{
 				Vector2 offset = value - offsetMax;
 				sizeDelta += offset;
-				anchoredPosition += Vector2.Scale(offset, pivot);
+				anchoredPosition += offset * 0.5f;
 			}
 		}
 	}

@@ -49,11 +49,6 @@ namespace UnityEngine.Events
             runtimeCalls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            runtimeCalls.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in InvokePersistent(null))
@@ -68,11 +63,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             runtimeCalls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            runtimeCalls.Remove(call);
         }
 
         public void Invoke(T0 arg0)

@@ -16,11 +16,6 @@ namespace UnityEngine.SocialPlatforms
             get { return "local"; }
         }
 
-        public string userName
-        {
-            get { return "Local player"; }
-        }
-
         // Signs the player in at once.
         public void Authenticate(Action<bool, string> callback)
         {

@@ -6,8 +6,6 @@ namespace UnityEngine.SocialPlatforms
     public interface IUserProfile
     {
         string id { get; }
-
-        string userName { get; }
     }
 
     public interface ILocalUser : IUserProfile

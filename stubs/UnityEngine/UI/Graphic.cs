@@ -5,7 +5,7 @@ namespace UnityEngine.UI
 {
     public abstract class Graphic : UIBehaviour
     {
-        public virtual Color color { get; set; } = Color.white;
+        public Color color { get; set; } = Color.white;
     }
 
     public abstract class MaskableGraphic : Graphic
@@ -14,7 +14,7 @@ namespace UnityEngine.UI
 
     public class Text : MaskableGraphic
     {
-        public virtual string text { get; set; } = "";
+        public string text { get; set; } = "";
     }
 
     public class Image : MaskableGraphic
@@ -30,7 +30,7 @@ namespace UnityEngine.UI
         }
 
         // The width of its RectTransform.
-        public virtual float preferredWidth
+        public float preferredWidth
         {
             get { return transform is RectTransform rect ? rect.rect.size.x : 0f; }
         }

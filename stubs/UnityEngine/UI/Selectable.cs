@@ -25,22 +25,6 @@ namespace UnityEngine.UI
         }
 
         public ToggleEvent onValueChanged = new ToggleEvent();
-
-        private bool on;
-
-        // Setting another value sends it to onValueChanged.
-        public bool isOn
-        {
-            get { return on; }
-            set
-            {
-                if (on != value)
-                {
-                    on = value;
-                    onValueChanged.Invoke(on);
-                }
-            }
-        }
     }
 
     public class Scrollbar : Selectable
