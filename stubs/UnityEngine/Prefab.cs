@@ -97,10 +97,6 @@ namespace UnityEngine
 			Transform t = go.m_Transform;
 			if (e.Attribute("position") != null)
 				t.localPosition = (Vector3)Parse((string)e.Attribute("position"), typeof(Vector3), null);
-			if (e.Attribute("rotation") != null)
-				t.localRotation = Quaternion.Euler((Vector3)Parse((string)e.Attribute("rotation"), typeof(Vector3), null));
-			if (e.Attribute("scale") != null)
-				t.localScale = (Vector3)Parse((string)e.Attribute("scale"), typeof(Vector3), null);
 			foreach (XElement child in e.Elements())
 			{
 				string kind = child.Name.LocalName;
@@ -236,17 +232,7 @@ namespace UnityEngine
 					return new Vector3(At(0, 0), At(1, 0), At(2, 0));
 				return new Color(At(0, 0), At(1, 0), At(2, 0), At(3, 1));
 			}
-			bool isList = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
-			if (type.IsArray || isList)
-			{
-				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-				string[] parts = Split(s);
-				Array array = Array.CreateInstance(element, parts.Length);
-				for (int i = 0; i < parts.Length; i++)
-					array.SetValue(Parse(parts[i], element, root), i);
-				return isList ? Activator.CreateInstance(type, array) : array;
-			}
-			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || type.IsInterface)
+			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				Transform t = s.Trim() == "." ? root.m_Transform : root.m_Transform.Find(s.Trim());
 				if (ReferenceEquals(t, null))
@@ -255,8 +241,6 @@ namespace UnityEngine
 					return t.m_GameObject;
 				return t.m_GameObject.GetComponent(type) ?? throw new InvalidDataException("prefab " + root.name + ": no " + type.Name + " on " + s);
 			}
-			if (typeof(Object).IsAssignableFrom(type))
-				return Resources.Load(s.Trim(), type);
 			throw new InvalidDataException("prefab: cannot read a " + type.Name);
 		}
 
