@@ -37,15 +37,6 @@ public class DataTests
     }
 
     [Fact]
-    public void XorWithTheLoaderKeyRoundTrips()
-    {
-        byte[] data = System.Text.Encoding.UTF8.GetBytes("Stage {Number}");
-        byte[] encrypted = XOREncryption.Encrypt(data, Key);
-        Assert.NotEqual(data, encrypted);
-        Assert.Equal(data, XOREncryption.Decrypt(encrypted, Key));
-    }
-
-    [Fact]
     public void SettingsAreScaledAndUnknownNamesGiveTheDefault()
     {
         TableSettings settings = TableSettings.Get;

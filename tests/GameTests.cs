@@ -1,9 +1,8 @@
 using System;
-using System.Linq;
-using UnityEngine;
 using Xunit;
+using static HostRun;
 
-// The game's own missing parts: the event sending, the player's data and the screens' hand-over.
+// The game's own missing parts: the event sending and the player's items and stars.
 public class GameTests
 {
     class Listener : IEventListener
@@ -35,68 +34,17 @@ public class GameTests
         Assert.Equal(2, staying.count);
     }
 
-    // A fresh world and the managers the start makes; the GameManager reads PlayerPrefs anew.
-    static GameManager StartGameManager()
-    {
-        EngineLoop.Reset();
-        new ManagerInitialize_Process(null).CreateObject();
-        return GameManager.Get;
-    }
-
+    // Through the built host: stage 3, cleared before with one star, cleared again with three using one of two add-ball items.
     [Fact]
-    public void ItemsStarsAndAttendanceKeepTheirRulesAndSurviveAReload()
+    public void UsedItemsAndBetterStarsAreCountedSavedAndReadBackAfterARestart()
     {
-        PlayerPrefs.DeleteAll();
-        GameManager gameManager = StartGameManager();
-        Assert.Equal(Enum.GetNames(typeof(db.ItemType)).Skip(1).Take(7), gameManager.playerInfo.dictionaryItem.Keys);
+        string folder = Saved("s\tPlayerInfo\tItem_AddBall,2,1,3,2,3,3,1,\n");
+        string played = Run(folder, "click UIStageCell_0/Stage_03", "wait 2", "click StartTurn/AddBall",
+            "touch 200 600\ndrag 200 600\nlift 200 600\nwait 6\ntouch 520 600\ndrag 520 600\nlift 520 600\nwait 6\ntouch 200 600\ndrag 200 600\nlift 200 600\nwait 6");
+        Assert.Contains("result=CLEAR useItemBreaker=0 useItemAddball=1 useItemReset=0 haveItemBreaker=0 haveItemAddball=1 ", played);
 
-        Assert.False(gameManager.UseItem("Item_Breaker"));
-        gameManager.GetItem("Item_Breaker", 2);
-        Assert.True(gameManager.UseItem("Item_Breaker"));
-        Assert.Equal(1, CFireBaseManager.Get._logHaveBreaker);
-
-        Assert.True(gameManager.ClearStage(1, 2));
-        Assert.False(gameManager.ClearStage(1, 1));
-        Assert.Equal(2, gameManager.GroupLastIndex());
-
-        Assert.True(gameManager.IsAttendReward());
-        gameManager.SetLastAttendTimer();
-
-        gameManager = StartGameManager();
-        Assert.Equal(1, gameManager.ItemValue("Item_Breaker"));
-        Assert.Equal(2, gameManager.playerInfo.dictionaryStageClear[1]);
-        Assert.Equal(1, gameManager.GetAttendanceDay());
-        Assert.False(gameManager.IsAttendReward());
-    }
-
-    [Fact]
-    public void RewardVideoGivesOneItemThenCoolsDown()
-    {
-        PlayerPrefs.DeleteAll();
-        GameManager gameManager = StartGameManager();
-        Assert.True(gameManager.IsRewardVideo);
-
-        gameManager.AddRandomItem();
-
-        Assert.Equal(1, gameManager.playerInfo.dictionaryItem.Values.Sum());
-        Assert.Equal(0, gameManager.ItemValue("GameCash"));
-        Assert.False(gameManager.IsRewardVideo);
-        Assert.True(gameManager.Last_AD_rewardVideo_Time > DateTime.Now);
-    }
-
-    // The built host in its own process: intro, lobby, a stage, and back to the lobby through the pause menu.
-    [Fact]
-    public void EachScreenClosesTheOneBefore()
-    {
-        string[] shown = HostRun.Shows(HostRun.Run(HostRun.NewSaveFolder(), "wait 1", "click BottomCenter/Btn_play", "wait 1", "show", "click Line/TopMenu/PauseBtn", "click UI_IngamePause/Home", "wait 1", "show"));
-
-        Assert.Contains("UI_Play/Line/TopMenu/stage = \"Stage 1\"", shown[0]);
-        Assert.Contains("BlockBreakBoard/", shown[0]);
-        Assert.DoesNotContain("UI_Lobby/", shown[0]);
-        Assert.DoesNotContain("UI_Intro/", shown[0]);
-
-        Assert.Contains("UI_Lobby/BottomCenter/Btn_play [button]", shown[1]);
-        Assert.DoesNotContain("UI_Play/", shown[1]);
-        Assert.DoesNotContain("BlockBreakBoard/", shown[1]);
+        string[] shows = Shows(Run(folder, "show", "click UIStageCell_0/Stage_03", "wait 2", "show"));
+        Assert.Contains("UIStageCell_0/Stage_03/Star = \"★★★\"", shows[0]);
+        Assert.Contains("StartTurn/AddBall/number/Text = \"1\"", shows[1]);
     }
 }

@@ -121,6 +121,8 @@ public class ResultTests
         Assert.Contains("UI_IngamePause/Sound/Text = \"Sound On\"", shows[0]);
         Assert.Contains("TurnPlay/DownBallBtn [button]", shows[0]);
         Assert.Equal(shows[0], shows[1]);
+        Assert.DoesNotContain("UI_Lobby/", shows[0]);
+        Assert.DoesNotContain("UI_Intro/", shows[0]);
         // Continue ends the turn; the sound stays off.
         Assert.Contains("StartTurn/", shows[2]);
         Assert.DoesNotContain("UI_IngamePause", shows[2]);
@@ -129,6 +131,7 @@ public class ResultTests
         Assert.DoesNotContain("UI_IngamePause", shows[3]);
         // Home, then the other modes' pause buttons.
         Assert.Contains("oneshot/score_num", shows[4]);
+        Assert.Single(Regex.Matches(shows[4], "BallPosition/Count_01"));
         Assert.Contains("StartTurn/", shows[4]);
         Assert.Contains("UI_IngamePause/Continue [button]", shows[4]);
         Assert.Contains("Infinite/Turn_num", shows[5]);

@@ -56,7 +56,6 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		static string s_Path;
 		static string s_Id;
 
 		// Made once, kept in persistentDataPath.
@@ -64,21 +63,15 @@ namespace UnityEngine
 		{
 			get
 			{
-				string file = Path.Combine(Application.persistentDataPath, "deviceUniqueIdentifier");
-				if (s_Path != file)
+				if (s_Id == null)
 				{
+					string file = Path.Combine(Application.persistentDataPath, "deviceUniqueIdentifier");
 					if (!File.Exists(file))
 						File.WriteAllText(file, Guid.NewGuid().ToString("N"));
 					s_Id = File.ReadAllText(file).Trim();
-					s_Path = file;
 				}
 				return s_Id;
 			}
-		}
-
-		internal static void Forget()
-		{
-			s_Path = null;
 		}
 	}
 }

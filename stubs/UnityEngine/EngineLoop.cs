@@ -70,31 +70,6 @@ namespace UnityEngine
 			}
 		}
 
-		// A fresh world: every live object destroyed at once, timers and coroutines gone, time back to 0.
-		public static void Reset()
-		{
-			for (int pass = 0; pass < 3; pass++)
-			{
-				foreach (GameObject g in s_Roots.ToArray())
-					DestroyNow(g);
-			}
-			s_Roots.Clear();
-			Prefab.ClearTemplates();
-			s_Components.Clear();
-			s_Coroutines.Clear();
-			s_Invokes.Clear();
-			s_DestroyQueue.Clear();
-			s_FixedTime = 0;
-			Time.s_Time = 0;
-			Time.deltaTime = 0;
-			Time.unscaledDeltaTime = 0;
-			Time.frameCount = 0;
-			Time.timeScale = 1;
-			Application.quitRequested = false;
-			PlayerPrefs.Forget();
-			SystemInfo.Forget();
-		}
-
 		static bool IsRunning(Component c)
 		{
 			return !c.m_Destroyed && c.IsEnabled && c.m_GameObject.activeInHierarchy;

@@ -12,19 +12,18 @@ namespace UnityEngine
 		static Dictionary<string, object> s_Values;
 		static string s_File;
 
-		// Read at first use, and again when persistentDataPath changes.
+		// Read at first use.
 		static Dictionary<string, object> Values
 		{
 			get
 			{
-				string file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
-				if (s_Values == null || s_File != file)
+				if (s_Values == null)
 				{
 					s_Values = new Dictionary<string, object>();
-					s_File = file;
-					if (File.Exists(file))
+					s_File = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+					if (File.Exists(s_File))
 					{
-						foreach (string line in File.ReadAllLines(file))
+						foreach (string line in File.ReadAllLines(s_File))
 						{
 							string[] f = line.Split('\t');
 							if (f.Length != 3)
@@ -37,11 +36,6 @@ namespace UnityEngine
 				}
 				return s_Values;
 			}
-		}
-
-		internal static void Forget()
-		{
-			s_Values = null;
 		}
 
 		static void Set(string key, object value)

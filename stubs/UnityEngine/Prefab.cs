@@ -30,25 +30,6 @@ namespace UnityEngine
 			return template;
 		}
 
-		internal static void ClearTemplates()
-		{
-			foreach (GameObject template in s_Templates.Values)
-			{
-				if (template != null)
-					MarkDestroyed(template);
-			}
-			s_Templates.Clear();
-		}
-
-		static void MarkDestroyed(GameObject g)
-		{
-			foreach (Component c in g.m_Components)
-				c.m_Destroyed = true;
-			foreach (Transform child in g.m_Transform.m_Children)
-				MarkDestroyed(child.m_GameObject);
-			g.m_Destroyed = true;
-		}
-
 		// A fresh live copy built from the description: the whole tree and every field first, then Awake and
 		// OnEnable for every active component, parent before children.
 		internal static Object Instantiate(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
