@@ -47,6 +47,19 @@ public class GameManager : MonoBehaviour
 
     public LevelBounds levelBounds;
     public RectTransform UIPlayLine;
+
+    /// <summary>
+    /// Scales the layout to the play field: the StagePosManager on the play popup's line updates
+    /// the live values and the walls from levelBounds.
+    /// </summary>
+    public void CalcStageLayout()
+    {
+        StagePosManager stagePosManager = UIPlayLine.GetComponent<StagePosManager>();
+        if (stagePosManager != null)
+        {
+            stagePosManager.UpdateData(levelBounds);
+        }
+    }
     #endregion
 
     public bool IsContinue;
@@ -110,13 +123,13 @@ public class GameManager : MonoBehaviour
         playerInfo.dictionaryItem[itemName]--;
         switch (itemName)
         {
-            case nameof(ItemType.Item_Breaker):
+            case "Item_Breaker":
                 CFireBaseManager.Get._logUseBreaker++;
                 break;
-            case nameof(ItemType.Item_AddBall):
+            case "Item_AddBall":
                 CFireBaseManager.Get._logUseAddBall++;
                 break;
-            case nameof(ItemType.Item_Reset):
+            case "Item_Reset":
                 CFireBaseManager.Get._logUseReset++;
                 break;
         }
@@ -134,9 +147,9 @@ public class GameManager : MonoBehaviour
 
     void LogHaveItems()
     {
-        CFireBaseManager.Get._logHaveBreaker = ItemValue(nameof(ItemType.Item_Breaker));
-        CFireBaseManager.Get._logHaveAddBall = ItemValue(nameof(ItemType.Item_AddBall));
-        CFireBaseManager.Get._logHaveAReset = ItemValue(nameof(ItemType.Item_Reset));
+        CFireBaseManager.Get._logHaveBreaker = ItemValue("Item_Breaker");
+        CFireBaseManager.Get._logHaveAddBall = ItemValue("Item_AddBall");
+        CFireBaseManager.Get._logHaveAReset = ItemValue("Item_Reset");
     }
 
     /// <summary>
@@ -298,21 +311,6 @@ public class GameManager : MonoBehaviour
         }
 
         MessageBox.ShowIcon(null, itemType);
-    }
-    #endregion
-
-    #region Layout
-    /// <summary>
-    /// Scales the layout to the play field: the StagePosManager on the play popup's line updates
-    /// the live values and the walls from levelBounds.
-    /// </summary>
-    public void CalcStageLayout()
-    {
-        StagePosManager stagePosManager = UIPlayLine.GetComponent<StagePosManager>();
-        if (stagePosManager != null)
-        {
-            stagePosManager.UpdateData(levelBounds);
-        }
     }
     #endregion
 }

@@ -49,7 +49,11 @@ public class Main : MonoBehaviour, IEventListener
 
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            UIPopupManager.Get.ActiveModalPopup()?.Back();
+            UIPopup popup = UIPopupManager.Get.ActiveModalPopup();
+            if (popup != null)
+            {
+                popup.Back();
+            }
         }
     }
 }
