@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Application, SystemInfo, SystemLanguage, RuntimePlatform): a headless player.
+// Stand-in for the Unity engine (UnityEngine.Application, SystemInfo, SystemLanguage): a headless player.
 using System;
 using System.IO;
 
@@ -14,11 +14,6 @@ namespace UnityEngine
 		ChineseSimplified = 40,
 		ChineseTraditional = 41,
 		Unknown = 42,
-	}
-
-	public enum RuntimePlatform
-	{
-		LinuxPlayer = 13,
 	}
 
 	public static class Application
@@ -43,8 +38,6 @@ namespace UnityEngine
 
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-
 		public static int targetFrameRate { get; set; } = -1;
 
 		public static void Quit()
@@ -63,7 +56,6 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		static string s_Path;
 		static string s_Id;
 
 		// Made once, kept in persistentDataPath.
@@ -71,21 +63,15 @@ namespace UnityEngine
 		{
 			get
 			{
-				string file = Path.Combine(Application.persistentDataPath, "deviceUniqueIdentifier");
-				if (s_Path != file)
+				if (s_Id == null)
 				{
+					string file = Path.Combine(Application.persistentDataPath, "deviceUniqueIdentifier");
 					if (!File.Exists(file))
 						File.WriteAllText(file, Guid.NewGuid().ToString("N"));
 					s_Id = File.ReadAllText(file).Trim();
-					s_Path = file;
 				}
 				return s_Id;
 			}
-		}
-
-		internal static void Forget()
-		{
-			s_Path = null;
 		}
 	}
 }

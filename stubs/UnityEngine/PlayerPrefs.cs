@@ -12,19 +12,18 @@ namespace UnityEngine
 		static Dictionary<string, object> s_Values;
 		static string s_File;
 
-		// Read at first use, and again when persistentDataPath changes.
+		// Read at first use.
 		static Dictionary<string, object> Values
 		{
 			get
 			{
-				string file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
-				if (s_Values == null || s_File != file)
+				if (s_Values == null)
 				{
 					s_Values = new Dictionary<string, object>();
-					s_File = file;
-					if (File.Exists(file))
+					s_File = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+					if (File.Exists(s_File))
 					{
-						foreach (string line in File.ReadAllLines(file))
+						foreach (string line in File.ReadAllLines(s_File))
 						{
 							string[] f = line.Split('\t');
 							if (f.Length != 3)
@@ -39,11 +38,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Forget()
-		{
-			s_Values = null;
-		}
-
 		static void Set(string key, object value)
 		{
 			Values[key] = value;
@@ -56,18 +50,10 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
 		public static string GetString(string key) { return Get(key, ""); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-		public static void DeleteKey(string key)
-		{
-			if (Values.Remove(key))
-				Save();
-		}
 
 		public static void DeleteAll()
 		{
