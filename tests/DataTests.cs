@@ -130,14 +130,7 @@ public class DataTests
     {
         new ManagerInitialize_Process(null).CreateObject();
         int last = TableStage.Get.GetStageSize();
-        bool isFirstClear = GameManager.Get.ClearStage(last, 3);
+        GameManager.Get.ClearStage(last, 3);
         Assert.Equal(last, GameManager.Get.GroupLastIndex());
-
-        // Leaves the saved stages as they were.
-        if (isFirstClear)
-        {
-            GameManager.Get.playerInfo.dictionaryStageClear.Remove(last);
-            GameManager.Get.SavePlayerInfo();
-        }
     }
 }

@@ -29,8 +29,7 @@ namespace UnityEngine
 							if (f.Length != 3)
 								continue;
 							string key = Uri.UnescapeDataString(f[1]), value = Uri.UnescapeDataString(f[2]);
-							s_Values[key] = f[0] == "i" ? int.Parse(value, CultureInfo.InvariantCulture)
-								: f[0] == "f" ? float.Parse(value, CultureInfo.InvariantCulture) : (object)value;
+							s_Values[key] = f[0] == "i" ? int.Parse(value, CultureInfo.InvariantCulture) : (object)value;
 						}
 					}
 				}
@@ -66,8 +65,8 @@ namespace UnityEngine
 			StringBuilder text = new StringBuilder();
 			foreach (KeyValuePair<string, object> pair in Values)
 			{
-				string kind = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-				string value = pair.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+				string kind = pair.Value is int ? "i" : "s";
+				string value = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
 				text.Append(kind).Append('\t').Append(Uri.EscapeDataString(pair.Key)).Append('\t').Append(Uri.EscapeDataString(value)).Append('\n');
 			}
 			File.WriteAllText(s_File, text.ToString());
