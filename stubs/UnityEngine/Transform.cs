@@ -181,12 +181,6 @@ namespace UnityEngine
 			get { return new Rect(-0.5f * sizeDelta.x, -0.5f * sizeDelta.y, sizeDelta.x, sizeDelta.y); }
 		}
 
-		public Vector2 anchoredPosition
-		{
-			get { return localPosition; }
-			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-		}
-
 		public Vector3 anchoredPosition3D
 		{
 			get { return localPosition; }
@@ -195,23 +189,23 @@ namespace UnityEngine
 
 		public Vector2 offsetMin
 		{
-			get { return anchoredPosition - sizeDelta * 0.5f; }
+			get { return (Vector2)localPosition - sizeDelta * 0.5f; }
 			set
 			{
 				Vector2 offset = value - offsetMin;
 				sizeDelta -= offset;
-				anchoredPosition += offset * 0.5f;
+				localPosition += (Vector3)(offset * 0.5f);
 			}
 		}
 
 		public Vector2 offsetMax
 		{
-			get { return anchoredPosition + sizeDelta * 0.5f; }
+			get { return (Vector2)localPosition + sizeDelta * 0.5f; }
 			set
 			{
 				Vector2 offset = value - offsetMax;
 				sizeDelta += offset;
-				anchoredPosition += offset * 0.5f;
+				localPosition += (Vector3)(offset * 0.5f);
 			}
 		}
 	}
