@@ -39,8 +39,7 @@ public class GameTests
     public void UsedItemsAndBetterStarsAreCountedSavedAndReadBackAfterARestart()
     {
         string folder = Saved("s\tPlayerInfo\tItem_AddBall,2,1,3,2,3,3,1,\n");
-        string played = Run(folder, "click UIStageCell_0/Stage_03", "wait 2", "click StartTurn/AddBall",
-            "touch 200 600\ndrag 200 600\nlift 200 600\nwait 6\ntouch 520 600\ndrag 520 600\nlift 520 600\nwait 6\ntouch 200 600\ndrag 200 600\nlift 200 600\nwait 6");
+        string played = Run(folder, "click UIStageCell_0/Stage_03", "wait 2", "click StartTurn/AddBall", Shots("", 6, "200 600", "520 600", "200 600"));
         Assert.Contains("result=CLEAR useItemBreaker=0 useItemAddball=1 useItemReset=0 haveItemBreaker=0 haveItemAddball=1 ", played);
 
         string[] shows = Shows(Run(folder, "show", "click UIStageCell_0/Stage_03", "wait 2", "show"));

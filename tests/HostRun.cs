@@ -55,6 +55,12 @@ static class HostRun
         return Saved("s\tPlayerInfo\t" + items + string.Concat(Enumerable.Range(1, cleared).Select(s => s + ",3,")) + "\n");
     }
 
+    // A shot at each screen pixel "X Y", each followed by the wait for its turn to end.
+    public static string Shots(string before, float wait, params string[] at)
+    {
+        return string.Join("\n", at.Select(a => before + "touch " + a + "\ndrag " + a + "\nlift " + a + "\nwait " + wait));
+    }
+
     // What each show printed, in order.
     public static string[] Shows(string output)
     {

@@ -7,12 +7,6 @@ using static HostRun;
 // The ends of play (clear, loss, one-shot, endless) and the pause, through the built host run on a command script.
 public class ResultTests
 {
-    // A shot at each screen pixel "X Y", each followed by the wait for its turn to end.
-    static string Shots(string before, float wait, params string[] at)
-    {
-        return string.Join("\n", at.Select(a => before + "touch " + a + "\ndrag " + a + "\nlift " + a + "\nwait " + wait));
-    }
-
     // Straight up: one brick a turn, so the rows reach the bottom.
     static string Up(int turns, float wait = 6)
     {
