@@ -24,6 +24,7 @@ public class Bullet : MonoBehaviour, IEventListener
 
     private void Awake()
     {
+        instance = this;
         mTransform = transform;
     }
 
@@ -42,9 +43,8 @@ public class Bullet : MonoBehaviour, IEventListener
     {
         mTransform.Translate(-mTransform.up.normalized * (Time.deltaTime * Speed), Space.World);
         int layerMask = GlobalValue.MaskBottomWall | GlobalValue.MaskWall;
-        // The cast distance is Time.deltaTime in world units, not the distance travelled this
-        // step.
-        RaycastHit2D rayHit = Physics2D.CircleCast(mTransform.position, GameManager.Get.BulletSize,-mTransform.up.normalized, Time.deltaTime, layerMask);
+        // The cast covers the distance of the next step, so a fast bullet cannot pass a wall.
+        RaycastHit2D rayHit = Physics2D.CircleCast(mTransform.position, GameManager.Get.BulletSize,-mTransform.up.normalized, Time.deltaTime * Speed, layerMask);
         if(rayHit)
         {
             Destroy(gameObject);

@@ -75,6 +75,7 @@ public class Cell : MonoBehaviour, IHitableByBall, IEventListener, GenericEventL
     
     private void Awake()
     {
+        instance = this;
         spriteRenderer = Utility.GetComponent<SpriteRenderer>(transform, "Image");
         startScale = spriteRenderer.transform.localScale;
 
@@ -286,8 +287,8 @@ public class Cell : MonoBehaviour, IHitableByBall, IEventListener, GenericEventL
     {
         hitCount = 0;
 
-        // Only an exact zero is destroyed; a brick driven below zero stays hidden but alive.
-        if (_count == 0)
+        // A count of zero or below is destroyed.
+        if (_count <= 0)
         {
             Destroy(gameObject);
         }

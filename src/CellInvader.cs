@@ -34,6 +34,10 @@ public class CellInvader : MonoBehaviour, IHitableByBall, IEventListener, Generi
     /// </summary>
     private bool isInvaderMove = false;
     private int hitCount = 0;
+    /// <summary>
+    /// Hits since the last turn start that turned the arm; the killing hit does not.
+    /// </summary>
+    private int rotateCount = 0;
 
     private float spaceShipStunTime;
     
@@ -114,21 +118,23 @@ public class CellInvader : MonoBehaviour, IHitableByBall, IEventListener, Generi
         {
             case CellType.Invader_Rotation:
             case CellType.Invader_DualRotation:
-                // Each hit turned the arm by +Invader_Rotate, so undoing n hits turns it by -n
-                // times that.
-                transformAttack.localRotation *= Quaternion.Euler(0, 0, (-hitCount * TableSettings.Get.Invader_Rotate));
+                // Each hit but the killing one turned the arm by +Invader_Rotate, so the undo
+                // turns it back by that much for each.
+                transformAttack.localRotation *= Quaternion.Euler(0, 0, (-rotateCount * TableSettings.Get.Invader_Rotate));
                 break;
         }
 
         hitCount = 0;
+        rotateCount = 0;
     }
 
     private void RemoveCellInvader()
     {
         hitCount = 0;
+        rotateCount = 0;
 
-        // As with bricks, only an exact zero count is destroyed at turn start.
-        if (_count == 0)
+        // As with bricks, a count of zero or below is destroyed at turn start.
+        if (_count <= 0)
         {
             Destroy(gameObject);
         }
@@ -167,6 +173,7 @@ public class CellInvader : MonoBehaviour, IHitableByBall, IEventListener, Generi
                     {
                         // The arm turns on every hit, even while stunned or attacking.
                         transformAttack.localRotation *= Quaternion.Euler(0, 0, TableSettings.Get.Invader_Rotate);
+                        rotateCount++;
 
                         if (isAttack || isStun || isSpaceStun)
                         {
@@ -197,11 +204,11 @@ public class CellInvader : MonoBehaviour, IHitableByBall, IEventListener, Generi
 
                         if (spriteRendererEnergy[0] != null)
                         {
-                            spriteRendererEnergy[0].color = new Color(1, 1, 1, (hitMaxBullet - hitBullet) / hitBullet);
+                            spriteRendererEnergy[0].color = new Color(1, 1, 1, (hitMaxBullet - hitBullet) / hitMaxBullet);
                         }
                         if (spriteRendererEnergy[1] != null)
                         {
-                            spriteRendererEnergy[1].color = new Color(1, 1, 1, (hitMaxBullet - hitBullet) / hitBullet);
+                            spriteRendererEnergy[1].color = new Color(1, 1, 1, (hitMaxBullet - hitBullet) / hitMaxBullet);
                         }
                     }
                     break;
@@ -366,7 +373,7 @@ public class CellInvader : MonoBehaviour, IHitableByBall, IEventListener, Generi
                 break;
             case 4:
                 name = "Bullet_XX";
-                speed = Random.Range(1, divideSpeed * 2);
+                speed = Random.Range(1, divideSpeed);
                 break;
         }
         Bullet bullet = Instantiate(ResourceLoader.Get.GetLoadResources(name), vecPosition, quaternionRotate).GetComponent<Bullet>();

@@ -7,6 +7,10 @@ public class Player : MonoBehaviour, IEventListener
 {
     private static Player instance = null;
     private bool isTurnStart = false;
+    /// <summary>
+    /// isTurnStart as it was at the pause, so resuming mid-volley keeps input locked.
+    /// </summary>
+    private bool isPauseTurnStart = false;
     private bool isButtonDown = false;
     private bool isStageMode = false;
 
@@ -70,6 +74,7 @@ public class Player : MonoBehaviour, IEventListener
 
     private void Awake()
     {
+        instance = this;
         playerBallPosition = Utility.GetComponent<Transform>(transform, "BallPosition");
         stopBallPosition = Utility.GetComponent<Transform>(transform, "StopBallPosition");
         playerBallRenderer = Utility.GetComponent<SpriteRenderer>(playerBallPosition, "Ball");
@@ -218,16 +223,16 @@ public class Player : MonoBehaviour, IEventListener
             balls[i].gameObject.SetActive(false);
             balls[i].transform.position = transform.position;
         }
-        // Tops balls up to nCount; a negative difference adds nothing because the loop in AddBall
-        // does not run.
-        AddBall(nCount - balls.Count);
         for (int i = 0; i < EraserBalls.Count; i++)
         {
-            // Erased balls are still in balls here, so the list can keep references to destroyed
-            // objects until EndTurn removes them.
+            // Erased balls leave balls before they are destroyed, as in EndTurn.
+            balls.Remove(EraserBalls[i]);
             Destroy(EraserBalls[i].gameObject);
         }
         EraserBalls.Clear();
+        // Tops balls up to nCount; a negative difference adds nothing because the loop in AddBall
+        // does not run.
+        AddBall(nCount - balls.Count);
 
         isTurnStart = false;
         // Input stays locked during the pause and is re-enabled in StartTurn.
@@ -780,6 +785,7 @@ public class Player : MonoBehaviour, IEventListener
                 break;
             case GameEventType.InGame_Pause:
                 {
+                    isPauseTurnStart = isTurnStart;
                     isTurnStart = false;
                     isButtonDown = false;
                     OnSwipeStarted();
@@ -787,7 +793,7 @@ public class Player : MonoBehaviour, IEventListener
                 break;
             case GameEventType.InGame_Play:
                 {
-                    isTurnStart = true;
+                    isTurnStart = isPauseTurnStart;
                 }
                 break;
             case GameEventType.InGame_Start_Turn:

@@ -23,7 +23,10 @@ public class StagePosManager : MonoBehaviour
 	{
 		if (GameManager.Get != null)
 		{
-			GameManager.Get.PlayerPosY = levelBounds.Bottom.position.y - 0.15f;
+			if (levelBounds != null)
+			{
+				GameManager.Get.PlayerPosY = levelBounds.Bottom.position.y - 0.15f;
+			}
 			// CRT is the reference world size of the line rect. Scaler is actual/reference per
 			// axis, so a width of 10.2379 gives scaler.x 1.2.
 			Vector2 CRT = new Vector2 (8.531577f, 10.32317f);

@@ -113,7 +113,7 @@ public class ResultTests
         string folder = NewSaveFolder();
         string[] shows = Shows(Run(folder, "click UI_AttendanceReward/ok", "click BottomCenter/Btn_play", "wait 2",
             Shots("", 0.5f, "200 600"), "click Line/TopMenu/PauseBtn", "show", "wait 10", "show",
-            "click UI_IngamePause/Sound", "click UI_IngamePause/Continue", "wait 8", "show",
+            "click UI_IngamePause/Sound", "click UI_IngamePause/Continue", "touch 520 600\ndrag 520 600\nlift 520 600", "show", "wait 8", "show",
             "back", "click UI_IngamePause/Retry", "wait 2", "show",
             "click Line/TopMenu/PauseBtn", "click UI_IngamePause/Home", "wait 2", "click BottomCenter/Btn_100ball", "wait 2",
             "click Line/oneshot/PauseBtn", "show", "click UI_IngamePause/Home", "wait 2", "click BottomCenter/Btn_infinity", "wait 2",
@@ -125,18 +125,19 @@ public class ResultTests
         Assert.Equal(shows[0], shows[1]);
         Assert.DoesNotContain("UI_Lobby/", shows[0]);
         Assert.DoesNotContain("UI_Intro/", shows[0]);
-        // Continue ends the turn; the sound stays off.
-        Assert.Contains("StartTurn/", shows[2]);
-        Assert.DoesNotContain("UI_IngamePause", shows[2]);
-        Assert.Contains("SFXVolume\t0", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.txt")));
-        Assert.Contains("TopMenu/score_num = \"0\"", shows[3]);
+        // Continue keeps the volley's input locked: a new swipe fires nothing; the turn ends; the sound stays off.
+        Assert.Contains("BallPosition/Count_01 = \"x0\"", shows[2]);
+        Assert.Contains("StartTurn/", shows[3]);
         Assert.DoesNotContain("UI_IngamePause", shows[3]);
+        Assert.Contains("SFXVolume\t0", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.txt")));
+        Assert.Contains("TopMenu/score_num = \"0\"", shows[4]);
+        Assert.DoesNotContain("UI_IngamePause", shows[4]);
         // Home, then the other modes' pause buttons.
-        Assert.Contains("oneshot/score_num", shows[4]);
-        Assert.Single(Regex.Matches(shows[4], "BallPosition/Count_01"));
-        Assert.Contains("StartTurn/", shows[4]);
-        Assert.Contains("UI_IngamePause/Continue [button]", shows[4]);
-        Assert.Contains("Infinite/Turn_num", shows[5]);
+        Assert.Contains("oneshot/score_num", shows[5]);
+        Assert.Single(Regex.Matches(shows[5], "BallPosition/Count_01"));
+        Assert.Contains("StartTurn/", shows[5]);
         Assert.Contains("UI_IngamePause/Continue [button]", shows[5]);
+        Assert.Contains("Infinite/Turn_num", shows[6]);
+        Assert.Contains("UI_IngamePause/Continue [button]", shows[6]);
     }
 }
