@@ -104,13 +104,15 @@ public class UtilTests
     [Fact]
     public void JsonNestedObjectsAndArraysBuildATree()
     {
-        JSONparser.KVList root = JSONparser.Parse("{\"stage\": {\"id\": 12, \"cells\": [{\"t\": \"a\"}, {\"t\": \"caf\\u00e9\"}]}, \"ok\": true}");
+        JSONparser.KVList root = JSONparser.Parse("{\"stage\": {\"id\": 12, \"cells\": [{\"t\": \"a\"}, {\"t\": \"caf\\u00e9\"}]}, \"ids\": [3, \"x\"], \"note\": \"\", \"ok\": true}");
         JSONparser.KVList obj = (JSONparser.KVList)root.list[0].value;
         JSONparser.KVList stage = (JSONparser.KVList)obj.list[0].value;
         JSONparser.KVList cells = (JSONparser.KVList)stage.list[1].value;
         Assert.Equal(("stage", "id", "12", "cells", 2), (obj.list[0].key, stage.list[0].key, stage.list[0].value, stage.list[1].key, cells.list.Count));
         Assert.Equal("café", ((JSONparser.KVList)cells.list[1].value).list[0].value);
-        Assert.Equal(("ok", (object)"true"), (obj.list[1].key, obj.list[1].value));
+        JSONparser.KVList ids = (JSONparser.KVList)obj.list[1].value;
+        Assert.Equal(("ids", 2, (object)"3", (object)"x"), (obj.list[1].key, ids.list.Count, ids.list[0].value, ids.list[1].value));
+        Assert.Equal(("note", (object)"", "ok", (object)"true"), (obj.list[2].key, obj.list[2].value, obj.list[3].key, obj.list[3].value));
     }
 
     [Fact]

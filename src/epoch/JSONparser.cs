@@ -288,11 +288,13 @@ namespace epoch
             bool isValue = false;
             string key = string.Empty;
             while (true) {
+                // A quoted token is a string even when it is empty or one delimiter character.
+                bool quoted = jsonString.TrimStart ().StartsWith ("\"", StringComparison.Ordinal);
                 string token = ParseToken (ref jsonString);
-                if (token.Length <= 0) {
+                if (token.Length <= 0 && ! quoted) {
                     break;
                 }
-                switch (token) {
+                switch (quoted ? null : token) {
                 case "{":
                     tokenDelegate (depth, key, token, args);
                     ++depth;
@@ -322,7 +324,7 @@ namespace epoch
                 default:
                     // A bare token before ':' becomes the key for the next value or nested opener.
                     // Elements inside an array keep the array level's key, which starts empty.
-                    if (! isValue) {
+                    if (! isValue && jsonString.TrimStart ().StartsWith (":", StringComparison.Ordinal)) {
                         // Token
                         key = token;
                     } else {
