@@ -95,8 +95,11 @@ public class InitalizeManager : MonoBehaviour
         {
             OnUpdate();
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
+            // A failing step is reported once and initialization stops there.
+            Debug.LogException(e);
+            Progress = PatchStep.Fail;
         }
     }
     void OnUpdate()
