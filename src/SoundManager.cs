@@ -214,6 +214,10 @@ public class SoundManager : MonoBehaviour {
 				m_bgmAudioSource.volume = Mathf.Lerp(defVolume, 0.0f, curFadeTime / fadeTime);
 
 				yield return true;
+
+				// A track started during the fade is left playing.
+				if(!string.IsNullOrEmpty(m_bgmClipName))
+					yield break;
 			}
 		}
 
