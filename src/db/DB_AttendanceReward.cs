@@ -131,7 +131,7 @@ namespace db
             if (!BinaryCodec.Decode(decoder, out __count)) return false;
             // Decode appends to the current list without clearing it. On failure it returns false
             // and keeps the rows read so far.
-            items.Capacity = __count;
+            items.Capacity = items.Count + __count;
             for(int i = 0; i < __count; ++i)
             {
                 DB_AttendanceReward item = new DB_AttendanceReward();

@@ -151,7 +151,7 @@ namespace db
             if (!BinaryCodec.Decode(decoder, out __count)) return false;
             // Rows are appended, so decoding twice into one list doubles them. A failed row leaves
             // a partial list.
-            items.Capacity = __count;
+            items.Capacity = items.Count + __count;
             for(int i = 0; i < __count; ++i)
             {
                 DB_InfiniteMission item = new DB_InfiniteMission();

@@ -141,7 +141,7 @@ namespace db
             ushort __count = 0;
             if (!BinaryCodec.Decode(decoder, out __count)) return false;
             // Rows are appended to the existing list. On failure the rows read so far remain.
-            items.Capacity = __count;
+            items.Capacity = items.Count + __count;
             for(int i = 0; i < __count; ++i)
             {
                 DB_Item item = new DB_Item();

@@ -115,7 +115,7 @@ namespace db
             if (!BinaryCodec.Decode(decoder, out __count)) return false;
             // Appends without clearing, so a repeated name appears twice. A failed row leaves a
             // partial list.
-            items.Capacity = __count;
+            items.Capacity = items.Count + __count;
             for(int i = 0; i < __count; ++i)
             {
                 DB_Settings item = new DB_Settings();

@@ -198,7 +198,7 @@ namespace db
             if (!BinaryCodec.Decode(decoder, out __count)) return false;
             // Appends to the current list; decoding twice duplicates stages. On failure the stages
             // read so far are kept.
-            items.Capacity = __count;
+            items.Capacity = items.Count + __count;
             for(int i = 0; i < __count; ++i)
             {
                 DB_Stage item = new DB_Stage();

@@ -189,7 +189,7 @@ namespace db
             if (!BinaryCodec.Decode(decoder, out __count)) return false;
             // Appends to general; repeated decoding duplicates ids. A failed row leaves a partial
             // list.
-            general.Capacity = __count;
+            general.Capacity = general.Count + __count;
             for(int i = 0; i < __count; ++i)
             {
                 DB_UIText item = new DB_UIText();
