@@ -304,7 +304,7 @@ public class GameManager : MonoBehaviour
         GetItem(itemType.ToString(), 1);
 
         Last_AD_rewardVideo_Time = DateTime.Now.AddSeconds(RewardVideoCoolTime);
-        // UILobby.Get is a new-made object with no GameObject, so the shown lobby is found by name.
+        // Found by name, as UILobby.Get makes a detached object when no lobby has been loaded.
         UILobby lobby = UIPopupManager.Get.Find("UI_Lobby") as UILobby;
         if (lobby != null)
         {

@@ -25,8 +25,8 @@ public class UILobby : UIPopup
     [SerializeField] private UnityEngine.EventSystems.EventSystem eventSystem = null;
 
     /// <summary>
-    /// Creating a MonoBehaviour-derived popup with new gives an object with no GameObject, so this
-    /// only helps if the scene instance has already set the field.
+    /// The loaded lobby sets the field when it wakes. Before that, creating a MonoBehaviour-derived
+    /// popup with new gives an object with no GameObject.
     /// </summary>
     public static UILobby Get
     {
@@ -42,6 +42,7 @@ public class UILobby : UIPopup
 
     protected override void OnAwake()
     {
+        instance = this;
         SetDragThreshold();
 
         UIEventDelegateUtils.SetOnClick(Utility.GetComponent<Button>(transform, "BottomTop/Btn_setup"), delegate ()

@@ -55,8 +55,8 @@ public class UIPlay : UIPopup, IEventListener
         {
             if (instance == null)
             {
-                // UIPlay is a MonoBehaviour, so an instance created with new is not attached to
-                // any GameObject.
+                // The loaded HUD sets the field when it wakes; until then UIPlay is a MonoBehaviour,
+                // so an instance created with new is not attached to any GameObject.
                 instance = new UIPlay(); 
             }
             return instance;
@@ -66,6 +66,7 @@ public class UIPlay : UIPopup, IEventListener
     protected override void OnAwake()
     {
         base.OnAwake();
+        instance = this;
 
         Utility.SetVisible(StartTurnTransform, false);
         Utility.SetVisible(TurnPlayTransform, false);
