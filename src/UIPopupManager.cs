@@ -147,7 +147,7 @@ public class UIPopupManager
         }
 
         // A duplicate check prevents the same popup from being stacked twice; the no-argument
-        // overload below has no such check.
+        // overload below has the same check.
         if(activeModalUIPopupStack.Find(x => x.name == uiPopup.name) != null)
         {
             return false;
@@ -173,6 +173,11 @@ public class UIPopupManager
     void Show_Internal(UIPopup uiPopup)
     {
         if (uiPopup == null)
+        {
+            return;
+        }
+
+        if(activeModalUIPopupStack.Find(x => x.name == uiPopup.name) != null)
         {
             return;
         }
@@ -235,7 +240,8 @@ public class UIPopupManager
             }
         }
 
-        // The active stack is not cleared here, so it can still hold destroyed popups.
+        // The active stack is cleared too, so it holds no destroyed popups.
+        activeModalUIPopupStack.Clear();
         uiPopupAssetList.Clear();
     }
 
@@ -267,7 +273,8 @@ public class UIPopupManager
     public void DestroyUI(UIPopup uiPopup)
     {
         activeModalUIPopupStack.Remove(uiPopup);
-        // The name-keyed cache is not touched here, so a popup destroyed this way stays in it.
+        // The popup's name is its cache key, so the next Show by that name loads a fresh one.
+        uiPopupAssetList.Remove(uiPopup.name);
         GameObject.Destroy(uiPopup.gameObject);
     }
 }
