@@ -68,9 +68,9 @@ public class UILobby : UIPopup
     protected override void OnShow()
     {
         // Five stages share one scroll cell, so the count is the stage total divided by five,
-        // rounded down; fewer than five stages still gives one cell instead of an empty list.
-        // Example: 23 stages gives 4 cells.
-        loopScrollRect.totalCount = TableStage.Get.GetStageSize() / 5 == 0 ? 1 : TableStage.Get.GetStageSize() / 5;
+        // rounded up; an empty stage table still gives one cell instead of an empty list.
+        // Example: 23 stages gives 5 cells, the last holding stages 21 to 25.
+        loopScrollRect.totalCount = (TableStage.Get.GetStageSize() + 4) / 5 == 0 ? 1 : (TableStage.Get.GetStageSize() + 4) / 5;
         loopScrollRect.RefreshCells();
 
 
