@@ -52,12 +52,17 @@ public class UIResetLastTurn : UIPopup
         yesText.text = TableText.Get.GetUIText("Btn_YES");      
         noText.text = TableText.Get.GetUIText("Btn_NO");       
 
-        // The owned-item count is shown only when at least one reset item is held.
+        // The owned-item count is shown only when at least one reset item is held, else the cash price.
         if (GameManager.Get.ItemValue("Item_Reset") > 0)
         {
             Utility.SetVisible(itemTransform, true);
             Utility.GetComponent<Text>(itemTransform, "Text").text = GameManager.Get.ItemValue("Item_Reset").ToString();
             Utility.SetVisible(cashTransform, false);
+        }
+        else
+        {
+            Utility.SetVisible(itemTransform, false);
+            Utility.SetVisible(cashTransform, true);
         }
         gaugeSprite.fillAmount = 1f;
     }
