@@ -124,7 +124,12 @@ public class UIPlay : UIPopup, IEventListener
             EventManager.Get.SendGameEvent(GameEventType.BtnDownBall);
         });
 
-        UIEventDelegateUtils.SetOnClick(Utility.GetComponent<Button>(TurnPlayTransform, "ResetBall"), ClickResetBallBtn);
+        UIEventDelegateUtils.SetOnClick(Utility.GetComponent<Button>(TurnPlayTransform, "ResetBall"), delegate
+        {
+            EventManager.Get.SendGameEvent(GameEventType.BtnResetBall);
+            CheckTurnPlayBtnState();
+            Utility.GetComponent<Button>(TurnPlayTransform, "ResetBall").interactable = false;
+        });
 
         inputBar = Utility.GetComponent<Scrollbar>(StartTurnTransform, "InputBar");
         // Dragging the aim bar reports aim values through onValueChanged, while the shot itself is
