@@ -25,8 +25,8 @@ public class UILobby : UIPopup
     [SerializeField] private UnityEngine.EventSystems.EventSystem eventSystem = null;
 
     /// <summary>
-    /// Creating a MonoBehaviour-derived popup with new gives an object with no GameObject, so this
-    /// only helps if the scene instance has already set the field.
+    /// The loaded lobby sets the field when it wakes. Before that, creating a MonoBehaviour-derived
+    /// popup with new gives an object with no GameObject.
     /// </summary>
     public static UILobby Get
     {
@@ -42,6 +42,7 @@ public class UILobby : UIPopup
 
     protected override void OnAwake()
     {
+        instance = this;
         SetDragThreshold();
 
         UIEventDelegateUtils.SetOnClick(Utility.GetComponent<Button>(transform, "BottomTop/Btn_setup"), delegate ()
@@ -67,9 +68,9 @@ public class UILobby : UIPopup
     protected override void OnShow()
     {
         // Five stages share one scroll cell, so the count is the stage total divided by five,
-        // rounded down; fewer than five stages still gives one cell instead of an empty list.
-        // Example: 23 stages gives 4 cells.
-        loopScrollRect.totalCount = TableStage.Get.GetStageSize() / 5 == 0 ? 1 : TableStage.Get.GetStageSize() / 5;
+        // rounded up; an empty stage table still gives one cell instead of an empty list.
+        // Example: 23 stages gives 5 cells, the last holding stages 21 to 25.
+        loopScrollRect.totalCount = (TableStage.Get.GetStageSize() + 4) / 5 == 0 ? 1 : (TableStage.Get.GetStageSize() + 4) / 5;
         loopScrollRect.RefreshCells();
 
 
