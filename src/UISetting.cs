@@ -63,7 +63,7 @@ public class UISetting : UIPopup
 		Utility.GetComponent<Text> (transform, "Save/Text").text = TableText.Get.GetUIText ("Save");
 		Utility.GetComponent<Text> (transform, "Load/Text").text = TableText.Get.GetUIText ("Load");
 		Utility.GetComponent<Text> (transform, "Support/Text").text = TableText.Get.GetUIText ("Support");
-		Utility.GetComponent<Text> (transform, "Privacy/Text").text = TableText.Get.GetUIText ("Privacy Policy");
+		Utility.GetComponent<Text> (transform, "Privacy/Text").text = TableText.Get.GetUIText ("Privacy\u00A0Policy");
 		Utility.GetComponent<Text> (transform, "Terms/Text").text = TableText.Get.GetUIText ("Terms of Service");
 		Utility.GetComponent<Text> (transform, "Language/Text").text = TableText.Get.GetUIText ("Language");
 	}

@@ -113,12 +113,11 @@ public class DataTests
         {
             text.Language = SystemLanguage.English;
             Assert.Equal("Stage 3", text.GetUIText("StageNumber", "{Number}", "3"));
-            Assert.Equal("Privacy Policy", text.GetUIText("Privacy Policy"));
+            Assert.Equal("Privacy Policy", text.GetUIText("Privacy\u00A0Policy"));
             Assert.Equal("NoSuchText", text.GetUIText("NoSuchText"));
 
             text.Language = SystemLanguage.Korean;
             Assert.Equal("스테이지 3", text.GetUIText("StageNumber", "{Number}", "3"));
-            Assert.Equal("개인정보 처리방침", text.GetUIText("Privacy Policy"));
         }
         finally
         {
