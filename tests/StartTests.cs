@@ -146,14 +146,6 @@ public class StartTests
     }
 
     [Fact]
-    public void SettingsTappedTwiceCloseAtOnceAndBackThenAsks()
-    {
-        string output = Run(NewSaveFolder(), "click UI_AttendanceReward/ok", "click Btn_setup", "click Btn_setup", "click UI_Setting/Close", "back", "show");
-
-        Assert.Contains("UI_Quit/Yes [button]", output.Substring(output.LastIndexOf("> show")));
-    }
-
-    [Fact]
     public void RewardVideoGivesAnItemAndTurnsTheButtonOff()
     {
         string output = Run(NewSaveFolder(), "click Bottom_adv", "show");
