@@ -399,7 +399,7 @@ public class Player : MonoBehaviour, IEventListener
         {
             trajectoryDot = trajectoryDots[i];
             trajectoryDot.eulerAngles = new Vector3(0, 0, -90 + (Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg));
-            Vector3 newTrajectoryDotVector = (Vector3)trajectoryDot.up * time * TableSettings.Get.BallMoveSpeed;
+            Vector3 newTrajectoryDotVector = trajectoryDot.up * time * TableSettings.Get.BallMoveSpeed;
             displacement += newTrajectoryDotVector;
             trajectoryDot.position = displacement;
             Utility.SetVisible(trajectoryDot, true);
@@ -434,7 +434,7 @@ public class Player : MonoBehaviour, IEventListener
         {
             trajectoryDot = trajectoryDots[i];
             trajectoryDot.eulerAngles = new Vector3(0, 0, angleTemp);
-            Vector3 newTrajectoryDotVector = (Vector3)trajectoryDot.up * time * TableSettings.Get.BallMoveSpeed;
+            Vector3 newTrajectoryDotVector = trajectoryDot.up * time * TableSettings.Get.BallMoveSpeed;
             displacement += newTrajectoryDotVector;
             trajectoryDot.position = displacement;
             Utility.SetVisible(trajectoryDot, true);
