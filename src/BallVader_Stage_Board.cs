@@ -337,7 +337,7 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
     public void DestoryBlockBreakerBoard()
     {
         // The balls are destroyed before the player object itself.
-        player.DestoryBall();
+        player.DestroyBall();
         Destroy(player.gameObject);
         Destroy(transformlevelBounds.gameObject);
 

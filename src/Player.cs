@@ -52,7 +52,7 @@ public class Player : MonoBehaviour, IEventListener
         }
     }
 
-    private bool AllBallsStoped
+    private bool AllBallsStopped
     {
         get
         {
@@ -186,9 +186,9 @@ public class Player : MonoBehaviour, IEventListener
             // TurnEraserBalls.
             TurnEraserBalls.Add(tempBall);
         }
-        // The parent is counted as erased after its children are added to balls, so AllBallsStoped
+        // The parent is counted as erased after its children are added to balls, so AllBallsStopped
         // compares against the larger total.
-        OnBallHitDelectBall(ball);
+        OnBallHitDeleteBall(ball);
     }
 
     public void DivisionBall()
@@ -547,7 +547,7 @@ public class Player : MonoBehaviour, IEventListener
         }
     }
 
-    private void OnBallHitDelectBall(Ball ball)
+    private void OnBallHitDeleteBall(Ball ball)
     {
         // A ball is recorded only once, whether it was erased or landed, so repeat events do not
         // overcount.
@@ -558,7 +558,7 @@ public class Player : MonoBehaviour, IEventListener
 
         ball.gameObject.SetActive(false);
 
-        if (AllBallsStoped)
+        if (AllBallsStopped)
         {
             EndTurn();
         }
@@ -630,7 +630,7 @@ public class Player : MonoBehaviour, IEventListener
             Utility.SetVisible(ball.transform, false);
         }
         
-        if (AllBallsStoped)
+        if (AllBallsStopped)
         {
             EndTurn();
         }
@@ -766,7 +766,7 @@ public class Player : MonoBehaviour, IEventListener
                 OnBallHitWall((args[0] as Transform).GetComponent<Ball>());
                 break;
             case GameEventType.DeleteBall:
-                OnBallHitDelectBall((args[0] as Transform).GetComponent<Ball>());
+                OnBallHitDeleteBall((args[0] as Transform).GetComponent<Ball>());
                 break;
             case GameEventType.BtnDownBall:
                 SetDownBall();
@@ -807,7 +807,7 @@ public class Player : MonoBehaviour, IEventListener
                 break;
         }
     }
-    public void DestoryBall()
+    public void DestroyBall()
     {
         Time.timeScale = 1;
         for (int i = 0; i < balls.Count; i++)
