@@ -36,7 +36,7 @@ public class Player : MonoBehaviour, IEventListener
     private TextMesh rightStopRemainingBalls;
 
     private List<Transform> trajectoryDots;
-    private Transform tranformBoard;
+    private Transform transformBoard;
 
     private Transform transformHeyst = null;
 
@@ -92,19 +92,19 @@ public class Player : MonoBehaviour, IEventListener
         Utility.GetComponent<MeshRenderer>(transform, "StopBallPosition/Count_01").sortingOrder = 8;
     }
 
-    public void SetInitBall(int ballCount, Transform tranformBoard, bool isStageMode)
+    public void SetInitBall(int ballCount, Transform transformBoard, bool isStageMode)
     {
         balls = new List<Ball>();
         EraserBalls = new List<Ball>();
         wallHitBalls = new List<Ball>();
         TurnEraserBalls = new List<Ball>();
-        this.tranformBoard = tranformBoard;
+        this.transformBoard = transformBoard;
         this.isStageMode = isStageMode;
         AddBall(ballCount);
         DisplayPlayer(true);
         DisplayStopPlayer(false);
         SetPlayerRemainingBalls(balls.Count);
-        SetTrajectoryDots(tranformBoard);
+        SetTrajectoryDots(transformBoard);
         ballState = BallState.NormalBall;
         StateBall();
     }
@@ -122,7 +122,7 @@ public class Player : MonoBehaviour, IEventListener
         {
             ball = Instantiate(ResourceLoader.Get.GetLoadResources("Ball")).GetComponent<Ball>();
             ball.transform.position = transform.position;
-            ball.transform.parent = tranformBoard;
+            ball.transform.parent = transformBoard;
             ball.gameObject.SetActive(false);
             balls.Add(ball);
         }
@@ -138,7 +138,7 @@ public class Player : MonoBehaviour, IEventListener
         {
             ball = Instantiate(ResourceLoader.Get.GetLoadResources("Ball")).GetComponent<Ball>();
             ball.transform.position = transform.position;
-            ball.transform.parent = tranformBoard;
+            ball.transform.parent = transformBoard;
             ball.gameObject.SetActive(false);
             balls.Add(ball);
         }
@@ -156,7 +156,7 @@ public class Player : MonoBehaviour, IEventListener
         {
             ball = Instantiate(ResourceLoader.Get.GetLoadResources("Ball")).GetComponent<Ball>();
             ball.transform.position = transform.position;
-            ball.transform.parent = tranformBoard;
+            ball.transform.parent = transformBoard;
             ball.gameObject.SetActive(false);
             balls.Add(ball);
             // These balls also go into TurnEraserBalls, so EndTurn removes them and they last only
@@ -177,7 +177,7 @@ public class Player : MonoBehaviour, IEventListener
         {
             tempBall = Instantiate(ResourceLoader.Get.GetLoadResources("Ball")).GetComponent<Ball>();
             tempBall.transform.position = transform.position;
-            tempBall.transform.parent = tranformBoard;
+            tempBall.transform.parent = transformBoard;
             direction = new Vector3(UnityEngine.Random.Range(-1f, +1f), ball.Direction_Y);
             tempBall.SetFire(ballState, ball.transform.position, direction);
             tempBall.gameObject.SetActive(true);
@@ -240,7 +240,7 @@ public class Player : MonoBehaviour, IEventListener
         StartTurn();
     }
 
-    private void SetTrajectoryDots(Transform tranformBoard)
+    private void SetTrajectoryDots(Transform transformBoard)
     {
         trajectoryDots = new List<Transform>();
         Transform trajectoryDot = null;
@@ -249,7 +249,7 @@ public class Player : MonoBehaviour, IEventListener
         {
             trajectoryDot = Instantiate(ResourceLoader.Get.GetLoadResources("TrajectoryDot"));
             trajectoryDot.transform.position = Vector3.zero;
-            trajectoryDot.transform.parent = tranformBoard;
+            trajectoryDot.transform.parent = transformBoard;
             Utility.SetVisible(trajectoryDot, false);
 
             trajectoryDots.Add(trajectoryDot);
