@@ -133,8 +133,8 @@ public class Player : MonoBehaviour, IEventListener
         Ball ball;
         // Tops the volley up to Infinite_Ball; if the player already holds that many or more, the
         // loop does not run and no balls are added.
-        int ballIndex = TableSettings.Get.Infinite_Ball - balls.Count;
-        for (int i = 0; i < ballIndex; i++)
+        int addCount = TableSettings.Get.Infinite_Ball - balls.Count;
+        for (int i = 0; i < addCount; i++)
         {
             ball = Instantiate(ResourceLoader.Get.GetLoadResources("Ball")).GetComponent<Ball>();
             ball.transform.position = transform.position;
@@ -423,7 +423,7 @@ public class Player : MonoBehaviour, IEventListener
         }
     }
 
-    private void SetTrajectoryPoints(float angleTemp)
+    private void SetTrajectoryPoints(float angle)
     {
         float time = 0.05f;
         Transform trajectoryDot;
@@ -433,7 +433,7 @@ public class Player : MonoBehaviour, IEventListener
         for (int i = 0; i < trajectoryDots.Count; i++)
         {
             trajectoryDot = trajectoryDots[i];
-            trajectoryDot.eulerAngles = new Vector3(0, 0, angleTemp);
+            trajectoryDot.eulerAngles = new Vector3(0, 0, angle);
             Vector3 newTrajectoryDotVector = trajectoryDot.up * time * TableSettings.Get.BallMoveSpeed;
             displacement += newTrajectoryDotVector;
             trajectoryDot.position = displacement;
@@ -445,7 +445,7 @@ public class Player : MonoBehaviour, IEventListener
             {
                 // Converts the reflected vector to the same angle convention used by
                 // eulerAngles.z.
-                angleTemp = -90 + (Mathf.Atan2(Vector3.Reflect(trajectoryDot.up, firstHit.normal).y, Vector3.Reflect(trajectoryDot.up, firstHit.normal).x) * Mathf.Rad2Deg);
+                angle = -90 + (Mathf.Atan2(Vector3.Reflect(trajectoryDot.up, firstHit.normal).y, Vector3.Reflect(trajectoryDot.up, firstHit.normal).x) * Mathf.Rad2Deg);
                 isFirst = false;
                 if (trajectoryDots.Count - i >= 5)
                 {
