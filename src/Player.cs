@@ -16,7 +16,7 @@ public class Player : MonoBehaviour, IEventListener
 
     private BallState ballState;
     private Vector3 currentPickPos;
-    private Vector3 currentBallPos;
+    private Vector3 currentPlayerPos;
 
     private List<Ball> balls;
     private List<Ball> EraserBalls;
@@ -535,15 +535,15 @@ public class Player : MonoBehaviour, IEventListener
         // Clamps the player to x in [-3.76, 3.76]; this runs each time a landed ball is counted.
         if (transform.position.x > 3.760f)
         {
-            currentBallPos = transform.position;
-            currentBallPos.x = 3.760f;
-            transform.position = currentBallPos;
+            currentPlayerPos = transform.position;
+            currentPlayerPos.x = 3.760f;
+            transform.position = currentPlayerPos;
         }
         if (transform.position.x < -3.760f)
         {
-            currentBallPos = transform.position;
-            currentBallPos.x = -3.760f;
-            transform.position = currentBallPos;
+            currentPlayerPos = transform.position;
+            currentPlayerPos.x = -3.760f;
+            transform.position = currentPlayerPos;
         }
     }
 
