@@ -38,7 +38,7 @@ public class Player : MonoBehaviour, IEventListener
     private List<Transform> trajectoryDots;
     private Transform transformBoard;
 
-    private Transform transformHeyst = null;
+    private Transform transformSpeedUp = null;
 
     public static Player Get
     {
@@ -566,10 +566,10 @@ public class Player : MonoBehaviour, IEventListener
         {
             if (isStageMode == true)
             {
-                if (transformHeyst == null)
+                if (transformSpeedUp == null)
                 {
-                    transformHeyst = Instantiate(ResourceLoader.Get.GetLoadResources("Heyst"));
-                    EffectParticelScale effectParticelScales = transformHeyst.GetComponent<EffectParticelScale>();
+                    transformSpeedUp = Instantiate(ResourceLoader.Get.GetLoadResources("Heyst"));
+                    EffectParticelScale effectParticelScales = transformSpeedUp.GetComponent<EffectParticelScale>();
                     if (effectParticelScales != null)
                     {
                         effectParticelScales.SetScreenScale();
@@ -577,7 +577,7 @@ public class Player : MonoBehaviour, IEventListener
                 }
                 else
                 {
-                    Utility.SetVisible(transformHeyst, true);
+                    Utility.SetVisible(transformSpeedUp, true);
                 }
 
                 // The speed-up effect and the time scale apply only in stage mode.
@@ -638,10 +638,10 @@ public class Player : MonoBehaviour, IEventListener
         {
             if(isStageMode == true)
             {
-                if (transformHeyst == null)
+                if (transformSpeedUp == null)
                 {
-                    transformHeyst = Instantiate(ResourceLoader.Get.GetLoadResources("Heyst"));
-                    EffectParticelScale effectParticelScales = transformHeyst.GetComponent<EffectParticelScale>();
+                    transformSpeedUp = Instantiate(ResourceLoader.Get.GetLoadResources("Heyst"));
+                    EffectParticelScale effectParticelScales = transformSpeedUp.GetComponent<EffectParticelScale>();
                     if (effectParticelScales != null)
                     {
                         effectParticelScales.SetScreenScale();
@@ -649,7 +649,7 @@ public class Player : MonoBehaviour, IEventListener
                 }
                 else
                 {
-                    Utility.SetVisible(transformHeyst, true);
+                    Utility.SetVisible(transformSpeedUp, true);
                 }
                 Time.timeScale = TableSettings.Get.GameTimeScale;
             }
@@ -673,9 +673,9 @@ public class Player : MonoBehaviour, IEventListener
     {
         // Resets the speed-up time scale before the next turn.
         Time.timeScale = 1;
-        if (transformHeyst != null)
+        if (transformSpeedUp != null)
         {
-            Utility.SetVisible(transformHeyst, false);
+            Utility.SetVisible(transformSpeedUp, false);
         }
         for (int i = 0; i < EraserBalls.Count; i++)
         {
@@ -828,9 +828,9 @@ public class Player : MonoBehaviour, IEventListener
         }
         trajectoryDots.Clear();
 
-        if (transformHeyst != null)
+        if (transformSpeedUp != null)
         {
-            Destroy(transformHeyst.gameObject);
+            Destroy(transformSpeedUp.gameObject);
         }
     }
 
@@ -863,10 +863,10 @@ public class Player : MonoBehaviour, IEventListener
         Utility.SetVisible(stopBallPosition, false);
 
 
-        if (transformHeyst != null)
+        if (transformSpeedUp != null)
         {
             // The effect is destroyed rather than hidden, so the next speed-up creates a new one.
-            Destroy(transformHeyst.gameObject);
+            Destroy(transformSpeedUp.gameObject);
         }
     }
 }
