@@ -35,7 +35,7 @@ public class Cell : MonoBehaviour, IHitableByBall, IEventListener, GenericEventL
     /// True means the brick can still take hits; it is set false once the count reaches zero so
     /// later hits in the same turn are ignored.
     /// </summary>
-    private bool _isDestroy = true;
+    private bool _isAlive = true;
     private CellType hitableType;
     /// <summary>
     /// Sum of the damage taken since the last turn start, used to restore the count when the turn
@@ -82,7 +82,7 @@ public class Cell : MonoBehaviour, IHitableByBall, IEventListener, GenericEventL
         number = Utility.GetComponent<TextMesh>(transform, "Count");
         Utility.GetComponent<MeshRenderer>(transform, "Count").sortingOrder = 8;
         
-        _isDestroy = true;
+        _isAlive = true;
 
     }
     
@@ -277,7 +277,7 @@ public class Cell : MonoBehaviour, IHitableByBall, IEventListener, GenericEventL
         Utility.SetVisible(transform, true);
         SetCount(_count + hitCount);
         hitCount = 0;
-        _isDestroy = true;
+        _isAlive = true;
     }
     
     /// <summary>
@@ -300,7 +300,7 @@ public class Cell : MonoBehaviour, IHitableByBall, IEventListener, GenericEventL
     public void Hit(int count)
     {
         // block scurrying when dead
-        if(!_isDestroy || tag_BrickSquareSteel.Equals("BrickSquareSteel")) {
+        if(!_isAlive || tag_BrickSquareSteel.Equals("BrickSquareSteel")) {
             return;
         }
 
@@ -312,7 +312,7 @@ public class Cell : MonoBehaviour, IHitableByBall, IEventListener, GenericEventL
         if (_count <= 0)
         {
             // block scurrying when dead
-            _isDestroy = false;
+            _isAlive = false;
 
             // Line-clearing bricks fire their raycasts only once, on the hit that breaks them.
             switch (hitableType)
