@@ -203,7 +203,7 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
 					// Regrades every existing cell for the new TurnCount, so older blocks grow
 					// stronger each turn too.
 					SetInfiniteGrade(ref cell_item.stageCellProperty);
-					cell_item.SetPreopertyImage();
+					cell_item.SetPropertyImage();
 				}
 			}
 

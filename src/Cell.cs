@@ -126,7 +126,7 @@ public class Cell : MonoBehaviour, IHitableByBall, IEventListener, GenericEventL
         }
         else
         {
-            SetPreopertyImage();
+            SetPropertyImage();
         }
     }
 
@@ -134,7 +134,7 @@ public class Cell : MonoBehaviour, IHitableByBall, IEventListener, GenericEventL
     /// Maps the count to sprite levels 1 to 6 from five rising thresholds, e.g. grade
     /// {10,20,30,40,50} and count 35 give level 4.
     /// </summary>
-    public void SetPreopertyImage()
+    public void SetPropertyImage()
     {
         int level = 0;
         if (_count >= stageCellProperty.grade[4])
