@@ -120,8 +120,8 @@ public class Ball : MonoBehaviour
                     hitable.Hit(1);
                     if (hitable.isCellGroup(CellGroup.Invader))
                     {
-						GameObject enviromentObj = ObjectPoolManager.Instance.InvaderHitBallEffect.PopObject();
-						enviromentObj.transform.position = hit.point;
+						GameObject hitEffect = ObjectPoolManager.Instance.InvaderHitBallEffect.PopObject();
+						hitEffect.transform.position = hit.point;
 						ChangeDirection(hit, true);
                     }
                     else
