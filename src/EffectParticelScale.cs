@@ -23,14 +23,14 @@ public class EffectParticelScale : MonoBehaviour {
             // new size back.
             ParticleSystem.MainModule main = particleSystems[i].main;
 
-            ParticleSystem.MinMaxCurve min = particleSystems[i].main.startSizeX;
-            min.constant = particleSystems[i].main.startSizeX.constant * GameManager.Get.ScreenScalePercentX;
-            main.startSizeX = min;
+            ParticleSystem.MinMaxCurve startSize = particleSystems[i].main.startSizeX;
+            startSize.constant = particleSystems[i].main.startSizeX.constant * GameManager.Get.ScreenScalePercentX;
+            main.startSizeX = startSize;
 
             main = particleSystems[i].main;
-            min = particleSystems[i].main.startSizeY;
-            min.constant = particleSystems[i].main.startSizeY.constant * GameManager.Get.ScreenScalePercentY;
-            main.startSizeY = min;
+            startSize = particleSystems[i].main.startSizeY;
+            startSize.constant = particleSystems[i].main.startSizeY.constant * GameManager.Get.ScreenScalePercentY;
+            main.startSizeY = startSize;
         }
 
         for (int i = 0; i < transforms.Length; ++i)
