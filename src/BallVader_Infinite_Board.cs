@@ -110,7 +110,7 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
     {
         // Losing is checked before the turn advances, so the reported score is the last completed
         // turn.
-        if (CheckLoose(2.25f))
+        if (CheckLose(2.25f))
 		{
 			MoveGrid();
 			yield return new WaitForSeconds(0.6f);
@@ -171,7 +171,7 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
             breakCell = 0;
             nowTurnPoint = 0;
 
-            if (CheckLoose(2.25f))
+            if (CheckLose(2.25f))
             {
                 if (WarningEffect == false)
                 {

@@ -382,7 +382,7 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
         {
             // First loss check: a cell is already within 2.25 Block_Distance of the bottom wall,
             // so the grid is moved once more for show and then the stage fails.
-            if (CheckLoose(2.25f))
+            if (CheckLose(2.25f))
             {
                 MoveGrid();
 
@@ -417,7 +417,7 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
 
                 // Second loss check, made after the move: the warning appears when the next move
                 // would end the game. The effect is created once and then only shown or hidden.
-                if (CheckLoose(2.25f))   //끝라인과 비슷할때 warning Image를 띄워준다
+                if (CheckLose(2.25f))   //끝라인과 비슷할때 warning Image를 띄워준다
                 {
                     if (WarningEffect == null)
                     {
@@ -600,7 +600,7 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
     /// <summary>
     /// 패배포인트인지 추정
     /// </summary>
-    protected bool CheckLoose(float rayDistance)
+    protected bool CheckLose(float rayDistance)
     {
         // With no cells there is nothing that could reach the bottom wall.
         if (cells.Count == 0) return false;
