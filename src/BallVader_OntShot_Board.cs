@@ -50,7 +50,7 @@ public class BallVader_OntShot_Board : BallVader_Stage_Board
 			IsChangeStage = false;
 		}
 
-		DestoryBlockBreakerBoard();
+		DestroyBlockBreakerBoard();
 		SetBlockBreakBoard(stageId, IsChangeStage);
 	}
 

@@ -324,17 +324,17 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
 
     protected virtual void ResetBlockBreakBoard(int stageId, string call_UIName)
     {
-        DestoryBlockBreakerBoard();
+        DestroyBlockBreakerBoard();
         SetBlockBreakBoard(stageId);
     }
 
     protected virtual void NextBlockBreakBoard(int stageId)
     {
-        DestoryBlockBreakerBoard();
+        DestroyBlockBreakerBoard();
         SetBlockBreakBoard(stageId);
     }
 
-    public void DestoryBlockBreakerBoard()
+    public void DestroyBlockBreakerBoard()
     {
         // The balls are destroyed before the player object itself.
         player.DestoryBall();

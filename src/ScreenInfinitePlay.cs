@@ -35,7 +35,7 @@ public class ScreenInfinitePlay : IScreenElement {
 
 		// Board cleanup runs before its GameObject is destroyed, while the component is still
 		// usable.
-		blockBreakBoard.DestoryBlockBreakerBoard();
+		blockBreakBoard.DestroyBlockBreakerBoard();
 		UnityEngine.Object.Destroy(blockBreakBoard.gameObject);
 	}
 }

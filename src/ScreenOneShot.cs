@@ -39,7 +39,7 @@ public class ScreenOneShot : IScreenElement
 
         // The board is torn down first, then its host GameObject is destroyed, so nothing created
         // in OnEnter outlives the screen.
-        blockBreakBoard.DestoryBlockBreakerBoard();
+        blockBreakBoard.DestroyBlockBreakerBoard();
         UnityEngine.Object.Destroy(blockBreakBoard.gameObject);
     }
 }

@@ -33,7 +33,7 @@ public class ScreenStagePlay : IScreenElement
         uipopup.Close();
 
         // The board is torn down before its GameObject is destroyed.
-        blockBreakBoard.DestoryBlockBreakerBoard();
+        blockBreakBoard.DestroyBlockBreakerBoard();
         UnityEngine.Object.Destroy(blockBreakBoard.gameObject);
     }
 }
