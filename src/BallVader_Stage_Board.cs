@@ -262,10 +262,10 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
         // drawn at 1.1 times ScreenScale, slightly larger than invaders.
         Cell blockCell = Instantiate(ResourceLoader.Get.GetLoadResources($"Brick_Type_{(int)stageProperty.cellType-6}"), transform).GetComponent<Cell>();
         blockCell.SetHitableType(stageProperty.cellType);
-        Vector3 tmpScreenScale2 = GameManager.Get.ScreenScale;
-        tmpScreenScale2.x *= 1.1f;
-        tmpScreenScale2.y *= 1.1f;
-        blockCell.transform.localScale = tmpScreenScale2;
+        Vector3 brickScale = GameManager.Get.ScreenScale;
+        brickScale.x *= 1.1f;
+        brickScale.y *= 1.1f;
+        blockCell.transform.localScale = brickScale;
         blockCell.name = blockCell.name + "_" + x.ToString();
 
 
