@@ -288,7 +288,6 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
 
         AddBall addball = Instantiate(ResourceLoader.Get.GetLoadResources("Ball_Add")).GetComponent<AddBall>();
         addball.transform.parent = transform;
-        Vector3 ShootScale = GameManager.Get.ScreenScale;
         addball.transform.name = addball.transform.name + "_" + x.ToString();
         addball.transform.localPosition = GetPositionFromModel(x, y);
 
