@@ -316,9 +316,8 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
     {
         // Columns go right and rows go down from the Line_X/Line_Y origin. For example, x 2 and y
         // 1 give (LineX + 2*d, LineY - d).
-        Vector3 cellPosition = new Vector3(GameManager.Get.Line_X_Position + x * GameManager.Get.Block_Distance,
-                GameManager.Get.Line_Y_Position - y * GameManager.Get.Block_Distance, (float)0);
-        return cellPosition;
+        return new Vector3(GameManager.Get.Line_X_Position + x * GameManager.Get.Block_Distance,
+                GameManager.Get.Line_Y_Position - y * GameManager.Get.Block_Distance, 0f);
     }
 
     protected virtual void ResetBlockBreakBoard(int stageId, string call_UIName)
