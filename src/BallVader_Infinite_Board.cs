@@ -116,7 +116,6 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
 			yield return new WaitForSeconds(0.6f);
 
 			isGamePlay = false;
-			db.DB_Item dbItem = TableItem.Get.GetItem(db.ItemType.Item_Reset);
 			// A reset is offered only once per board while an Item_Reset is owned; otherwise the
 			// run ends and is reported.
 			if (GameManager.Get.ItemValue("Item_Reset") > 0 && isReset)

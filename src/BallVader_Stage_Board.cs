@@ -549,8 +549,6 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
     protected void StageFailed()
     {
         isGamePlay = false;
-        
-        db.DB_Item dbItem = TableItem.Get.GetItem(ItemType.Item_Reset);
 
         // The reset offer appears once per board. isReset is cleared here and only set again by
         // SetBlockBreakBoard, so a second failure goes straight to the result screen.

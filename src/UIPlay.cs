@@ -288,7 +288,6 @@ public class UIPlay : UIPopup, IEventListener
 
     public void SetItemBtn(ItemType itemType)
     {
-        db.DB_Item dbItem = TableItem.Get.GetItem(itemType);
         int itemCount = GameManager.Get.ItemValue(itemType.ToString());
         int i = (int)itemType - 1;
 
