@@ -36,36 +36,36 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
 			return;
 		}
 
-		StageProperty stagePropery;
+		StageProperty stageProperty;
 
 		for (int i = 0; i < GameManager.Get.numberOfColumn; ++i)
 		{
-			stagePropery = stageInfoProperty[stageInfoMap[stageLine][i]];
+			stageProperty = stageInfoProperty[stageInfoMap[stageLine][i]];
 
 			// Writes into the shared stageInfoProperty entry, so every cell using that entry sees
 			// this turn's count and grades.
-			stagePropery.count = TurnCount;
-			SetInfiniteGrade(ref stagePropery);
+			stageProperty.count = TurnCount;
+			SetInfiniteGrade(ref stageProperty);
 
-			if (stagePropery.cellType == CellType.None)
+			if (stageProperty.cellType == CellType.None)
 			{
 				continue;
 			}
-			else if (stagePropery.cellType <= CellType.Invader_Small)
+			else if (stageProperty.cellType <= CellType.Invader_Small)
 			{
-				CreateInvader(stagePropery, i, 0);
+				CreateInvader(stageProperty, i, 0);
 			}
-			else if (stagePropery.cellType <= CellType.Brick_Triangle270_Steel)
+			else if (stageProperty.cellType <= CellType.Brick_Triangle270_Steel)
 			{
-				CreateBrick(stagePropery, i, 0);
+				CreateBrick(stageProperty, i, 0);
 			}
-			else if (stagePropery.cellType == CellType.Ball_Add)
+			else if (stageProperty.cellType == CellType.Ball_Add)
 			{
 				CreateAddBall (i, 0);
 			}
 			else
 			{
-				CreatePickable(stagePropery.cellType, i, 0);
+				CreatePickable(stageProperty.cellType, i, 0);
 			}
 		}
 	}
