@@ -234,14 +234,12 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
         // matches the side.
         if (UnityEngine.Random.value <= 0.5f)
         {
-            Transform spaceShip = Instantiate (ResourceLoader.Get.GetLoadResources ("SpaceShip"), GetPositionFromModel (0, 0), Quaternion.identity);
-            spaceShipScript = spaceShip.GetComponent<SpaceShip> ();
+            spaceShipScript = Instantiate (ResourceLoader.Get.GetLoadResources ("SpaceShip"), GetPositionFromModel (0, 0), Quaternion.identity).GetComponent<SpaceShip> ();
             spaceShipScript.SetSpaceShip (true);
         }
         else
         {
-            Transform spaceShip = Instantiate (ResourceLoader.Get.GetLoadResources ("SpaceShip"), GetPositionFromModel (GameManager.Get.numberOfColumn - 1, 0), Quaternion.identity);
-            spaceShipScript = spaceShip.GetComponent<SpaceShip> ();
+            spaceShipScript = Instantiate (ResourceLoader.Get.GetLoadResources ("SpaceShip"), GetPositionFromModel (GameManager.Get.numberOfColumn - 1, 0), Quaternion.identity).GetComponent<SpaceShip> ();
             spaceShipScript.SetSpaceShip (false);
         }
 
