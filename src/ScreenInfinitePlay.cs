@@ -17,8 +17,7 @@ public class ScreenInfinitePlay : IScreenElement {
 		uipopup = UIPopupManager.Get.Show (uiName,screenElement.ToString());
 
 		// A fresh board object is built on every entry and removed in OnClose.
-		var Temp = new GameObject ("BlockBreakBoard");
-		blockBreakBoard = Temp.AddComponent<BallVader_Infinite_Board> ();
+		blockBreakBoard = new GameObject ("BlockBreakBoard").AddComponent<BallVader_Infinite_Board> ();
 		// The first screen argument is the stage number and must be convertible to an integer.
 		blockBreakBoard.SetBlockBreakBoard (Convert.ToInt32 (args [0]), true);
 	}

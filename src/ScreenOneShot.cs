@@ -21,8 +21,7 @@ public class ScreenOneShot : IScreenElement
 
         uipopup = UIPopupManager.Get.Show(uiName, screenElement.ToString(), Convert.ToInt32(args[0]));
 
-        GameObject m = new GameObject( "BlockBreakBoard");
-        blockBreakBoard = m.AddComponent<BallVader_OntShot_Board>();
+        blockBreakBoard = new GameObject( "BlockBreakBoard").AddComponent<BallVader_OntShot_Board>();
         blockBreakBoard.SetBlockBreakBoard(Convert.ToInt32(args[0]), true);
     }
 
