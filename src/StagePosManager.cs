@@ -27,12 +27,12 @@ public class StagePosManager : MonoBehaviour
 			{
 				GameManager.Get.PlayerPosY = levelBounds.Bottom.position.y - 0.15f;
 			}
-			// CRT is the reference world size of the line rect. Scaler is actual/reference per
+			// The reference world size of the line rect. Scaler is actual/reference per
 			// axis, so a width of 10.2379 gives scaler.x 1.2.
-			Vector2 CRT = new Vector2 (8.531577f, 10.32317f);
+			Vector2 referenceSize = new Vector2 (8.531577f, 10.32317f);
 			Vector2 scaler = Vector2.Scale (line.rect.size, line.lossyScale);
-			scaler.x /= CRT.x;
-			scaler.y /= CRT.y;
+			scaler.x /= referenceSize.x;
+			scaler.y /= referenceSize.y;
 
 			// Rounded to two decimals, so 3.14159 becomes 3.14.
 			GameManager.Get.PlayerPosY = (float)Math.Round (GameManager.Get.DefPlayerPosY * scaler.y, 2);
