@@ -171,7 +171,7 @@ public class UIPlay : UIPopup, IEventListener
                     stageValue = 1;
 
                 // Data
-                dbStage = TableStage.Get.GetStage(Convert.ToInt32(stageValue));
+                dbStage = TableStage.Get.GetStage(stageValue);
                 stageText.text = TableText.Get.GetUIText("StageNumber", "{Number}", dbStage.number.ToString());
 
                 Utility.SetVisible(itemBtns[(int)ItemType.Item_Ball_Reset - 1], false);
@@ -348,7 +348,7 @@ public class UIPlay : UIPopup, IEventListener
                 {
                     // The ratio reduces to score / starCount_3, so the bar fills completely at
                     // three stars; for example, a score of 150 against 300 gives 0.5.
-                    progressBarImage.fillAmount = score / ((float)dbStage.starCount_1 / ((float)dbStage.starCount_1 / (float)dbStage.starCount_3));
+                    progressBarImage.fillAmount = score / (dbStage.starCount_1 / (dbStage.starCount_1 / dbStage.starCount_3));
 
                     Utility.SetVisible(starOnImage[0], score >= dbStage.starCount_1 ? true : false);
                     Utility.SetVisible(starOnImage[1], score >= dbStage.starCount_2 ? true : false);
