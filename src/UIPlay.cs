@@ -369,9 +369,9 @@ public class UIPlay : UIPopup, IEventListener
                 break;
 
             case GameEventType.UIBestTurn:
-                int Besttrun = Convert.ToInt32(args[0]);
+                int bestTurn = Convert.ToInt32(args[0]);
                 // InFinite
-                Best_Turn_num_Text.text = Besttrun.ToString("n0");
+                Best_Turn_num_Text.text = bestTurn.ToString("n0");
                 break;
 
             case GameEventType.InitProgressBar:
