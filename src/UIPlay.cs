@@ -140,7 +140,7 @@ public class UIPlay : UIPopup, IEventListener
 
         EventTrigger.Entry entry = new EventTrigger.Entry();
         entry.eventID = EventTriggerType.PointerUp;
-        entry.callback.AddListener(delegate (BaseEventData eventData) { OnPointerUP(); });
+        entry.callback.AddListener(delegate (BaseEventData eventData) { OnPointerUp(); });
         Utility.GetComponent<EventTrigger>(StartTurnTransform, "InputBar").triggers.Add(entry);
 
         entry = new EventTrigger.Entry();
@@ -240,7 +240,7 @@ public class UIPlay : UIPopup, IEventListener
         EventManager.Get.SendGameEvent(GameEventType.UIBallExit, value);
     }
 
-    void OnPointerUP()
+    void OnPointerUp()
     {
         // Only an armed press fires the shot, so a release without a prior enter does nothing.
         if (isInputDown)
