@@ -134,7 +134,7 @@ public class UIPlay : UIPopup, IEventListener
         inputBar = Utility.GetComponent<Scrollbar>(StartTurnTransform, "InputBar");
         // Dragging the aim bar reports aim values through onValueChanged, while the shot itself is
         // fired on pointer up.
-        inputBar.onValueChanged.AddListener(OnPointUp);
+        inputBar.onValueChanged.AddListener(OnInputBarValueChanged);
         // 0.5 is the bar's centre, and the bar returns to it after every shot or exit.
         inputBar.value = 0.5f;
 
@@ -224,7 +224,7 @@ public class UIPlay : UIPopup, IEventListener
     /// While armed, a pointer below the player's Y sends the aim value; anywhere else it disarms,
     /// recentres the bar and sends an exit.
     /// </summary>
-    private void OnPointUp(float value)
+    private void OnInputBarValueChanged(float value)
     {
         if (isInputDown)
         {
