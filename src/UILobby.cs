@@ -11,7 +11,7 @@ public class UILobby : UIPopup
     public Text stageText;
 
     private static UILobby instance = null;
-    Image alramImage;
+    Image alarmImage;
     LoopScrollRect loopScrollRect;
     public Text advertisingTimer;
     public Image advertisingImage;
@@ -55,7 +55,7 @@ public class UILobby : UIPopup
         advText = Utility.GetComponent<Text>(transform, "TopRight/Bottom_adv/Text");
         playText = Utility.GetComponent<Text>(transform, "BottomCenter/Btn_play/Text");
         stageText = Utility.GetComponent<Text>(transform, "BottomCenter/Btn_play/stage");
-        alramImage = Utility.GetComponent<Image>(transform, "TopRight/Bottom_attendance/Alram");
+        alarmImage = Utility.GetComponent<Image>(transform, "TopRight/Bottom_attendance/Alram");
         
 
         UIEventDelegateUtils.SetOnClick(Utility.GetComponent<Button>(transform, "BottomCenter/Btn_play"), ClickPlayButton);
