@@ -111,7 +111,7 @@ public class UILobby : UIPopup
         AdMobManager.Get.ShowAd(ADMob_advertisingType.banner_top);                                         
     }
 
-    public void laseStageText(string lastStage)
+    public void lastStageText(string lastStage)
     {
         stageText.text = TableText.Get.GetUIText("StageNumber", "{Number}", lastStage);
     }
