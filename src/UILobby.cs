@@ -161,11 +161,11 @@ public class UILobby : UIPopup
         UIPopupManager.Get.Show("UI_Login");
     }
 
-    public void RewardVideoBtnState(bool disableState)
+    public void RewardVideoBtnState(bool enableState)
     {
-        advertisingBtn.interactable = disableState;
+        advertisingBtn.interactable = enableState;
 
-        if (disableState == true)
+        if (enableState == true)
         {
             advertisingImage.color = Color.white;
         }
