@@ -36,36 +36,36 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
 			return;
 		}
 
-		StageProperty stagePropery;
+		StageProperty stageProperty;
 
 		for (int i = 0; i < GameManager.Get.numberOfColumn; ++i)
 		{
-			stagePropery = stageInfoProperty[stageInfoMap[stageLine][i]];
+			stageProperty = stageInfoProperty[stageInfoMap[stageLine][i]];
 
 			// Writes into the shared stageInfoProperty entry, so every cell using that entry sees
 			// this turn's count and grades.
-			stagePropery.count = TurnCount;
-			SetInfiniteGrade(ref stagePropery);
+			stageProperty.count = TurnCount;
+			SetInfiniteGrade(ref stageProperty);
 
-			if (stagePropery.cellType == CellType.None)
+			if (stageProperty.cellType == CellType.None)
 			{
 				continue;
 			}
-			else if (stagePropery.cellType <= CellType.Invader_Small)
+			else if (stageProperty.cellType <= CellType.Invader_Small)
 			{
-				CreateInvader(stagePropery, i, 0);
+				CreateInvader(stageProperty, i, 0);
 			}
-			else if (stagePropery.cellType <= CellType.Brick_Triangle270_Steel)
+			else if (stageProperty.cellType <= CellType.Brick_Triangle270_Steel)
 			{
-				CreateBrick(stagePropery, i, 0);
+				CreateBrick(stageProperty, i, 0);
 			}
-			else if (stagePropery.cellType == CellType.Ball_Add)
+			else if (stageProperty.cellType == CellType.Ball_Add)
 			{
 				CreateAddBall (i, 0);
 			}
 			else
 			{
-				CreatePickable(stagePropery.cellType, i, 0);
+				CreatePickable(stageProperty.cellType, i, 0);
 			}
 		}
 	}
@@ -110,13 +110,12 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
     {
         // Losing is checked before the turn advances, so the reported score is the last completed
         // turn.
-        if (CheckLoose(2.25f))
+        if (CheckLose(2.25f))
 		{
 			MoveGrid();
 			yield return new WaitForSeconds(0.6f);
 
 			isGamePlay = false;
-			db.DB_Item dbItem = TableItem.Get.GetItem(db.ItemType.Item_Reset);
 			// A reset is offered only once per board while an Item_Reset is owned; otherwise the
 			// run ends and is reported.
 			if (GameManager.Get.ItemValue("Item_Reset") > 0 && isReset)
@@ -171,7 +170,7 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
             breakCell = 0;
             nowTurnPoint = 0;
 
-            if (CheckLoose(2.25f))
+            if (CheckLose(2.25f))
             {
                 if (WarningEffect == false)
                 {
@@ -235,14 +234,12 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
         // matches the side.
         if (UnityEngine.Random.value <= 0.5f)
         {
-            Transform spaceShip = Instantiate (ResourceLoader.Get.GetLoadResources ("SpaceShip"), GetPositionFromModel (0, 0), Quaternion.identity);
-            spaceShipScript = spaceShip.GetComponent<SpaceShip> ();
+            spaceShipScript = Instantiate (ResourceLoader.Get.GetLoadResources ("SpaceShip"), GetPositionFromModel (0, 0), Quaternion.identity).GetComponent<SpaceShip> ();
             spaceShipScript.SetSpaceShip (true);
         }
         else
         {
-            Transform spaceShip = Instantiate (ResourceLoader.Get.GetLoadResources ("SpaceShip"), GetPositionFromModel (GameManager.Get.numberOfColumn - 1, 0), Quaternion.identity);
-            spaceShipScript = spaceShip.GetComponent<SpaceShip> ();
+            spaceShipScript = Instantiate (ResourceLoader.Get.GetLoadResources ("SpaceShip"), GetPositionFromModel (GameManager.Get.numberOfColumn - 1, 0), Quaternion.identity).GetComponent<SpaceShip> ();
             spaceShipScript.SetSpaceShip (false);
         }
 

@@ -262,10 +262,10 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
         // drawn at 1.1 times ScreenScale, slightly larger than invaders.
         Cell blockCell = Instantiate(ResourceLoader.Get.GetLoadResources($"Brick_Type_{(int)stageProperty.cellType-6}"), transform).GetComponent<Cell>();
         blockCell.SetHitableType(stageProperty.cellType);
-        Vector3 tmpScreenScale2 = GameManager.Get.ScreenScale;
-        tmpScreenScale2.x *= 1.1f;
-        tmpScreenScale2.y *= 1.1f;
-        blockCell.transform.localScale = tmpScreenScale2;
+        Vector3 brickScale = GameManager.Get.ScreenScale;
+        brickScale.x *= 1.1f;
+        brickScale.y *= 1.1f;
+        blockCell.transform.localScale = brickScale;
         blockCell.name = blockCell.name + "_" + x.ToString();
 
 
@@ -288,7 +288,6 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
 
         AddBall addball = Instantiate(ResourceLoader.Get.GetLoadResources("Ball_Add")).GetComponent<AddBall>();
         addball.transform.parent = transform;
-        Vector3 ShootScale = GameManager.Get.ScreenScale;
         addball.transform.name = addball.transform.name + "_" + x.ToString();
         addball.transform.localPosition = GetPositionFromModel(x, y);
 
@@ -317,24 +316,23 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
     {
         // Columns go right and rows go down from the Line_X/Line_Y origin. For example, x 2 and y
         // 1 give (LineX + 2*d, LineY - d).
-        Vector3 cellPosition = new Vector3(GameManager.Get.Line_X_Position + x * GameManager.Get.Block_Distance,
-                GameManager.Get.Line_Y_Position - y * GameManager.Get.Block_Distance, (float)0);
-        return cellPosition;
+        return new Vector3(GameManager.Get.Line_X_Position + x * GameManager.Get.Block_Distance,
+                GameManager.Get.Line_Y_Position - y * GameManager.Get.Block_Distance, 0f);
     }
 
     protected virtual void ResetBlockBreakBoard(int stageId, string call_UIName)
     {
-        DestoryBlockBreakerBoard();
+        DestroyBlockBreakerBoard();
         SetBlockBreakBoard(stageId);
     }
 
     protected virtual void NextBlockBreakBoard(int stageId)
     {
-        DestoryBlockBreakerBoard();
+        DestroyBlockBreakerBoard();
         SetBlockBreakBoard(stageId);
     }
 
-    public void DestoryBlockBreakerBoard()
+    public void DestroyBlockBreakerBoard()
     {
         // The balls are destroyed before the player object itself.
         player.DestroyBall();
@@ -382,7 +380,7 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
         {
             // First loss check: a cell is already within 2.25 Block_Distance of the bottom wall,
             // so the grid is moved once more for show and then the stage fails.
-            if (CheckLoose(2.25f))
+            if (CheckLose(2.25f))
             {
                 MoveGrid();
 
@@ -417,7 +415,7 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
 
                 // Second loss check, made after the move: the warning appears when the next move
                 // would end the game. The effect is created once and then only shown or hidden.
-                if (CheckLoose(2.25f))   //끝라인과 비슷할때 warning Image를 띄워준다
+                if (CheckLose(2.25f))   //끝라인과 비슷할때 warning Image를 띄워준다
                 {
                     if (WarningEffect == null)
                     {
@@ -551,8 +549,6 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
     protected void StageFailed()
     {
         isGamePlay = false;
-        
-        db.DB_Item dbItem = TableItem.Get.GetItem(ItemType.Item_Reset);
 
         // The reset offer appears once per board. isReset is cleared here and only set again by
         // SetBlockBreakBoard, so a second failure goes straight to the result screen.
@@ -600,7 +596,7 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
     /// <summary>
     /// 패배포인트인지 추정
     /// </summary>
-    protected bool CheckLoose(float rayDistance)
+    protected bool CheckLose(float rayDistance)
     {
         // With no cells there is nothing that could reach the bottom wall.
         if (cells.Count == 0) return false;

@@ -21,8 +21,7 @@ public class ScreenOneShot : IScreenElement
 
         uipopup = UIPopupManager.Get.Show(uiName, screenElement.ToString(), Convert.ToInt32(args[0]));
 
-        GameObject m = new GameObject( "BlockBreakBoard");
-        blockBreakBoard = m.AddComponent<BallVader_OntShot_Board>();
+        blockBreakBoard = new GameObject( "BlockBreakBoard").AddComponent<BallVader_OntShot_Board>();
         blockBreakBoard.SetBlockBreakBoard(Convert.ToInt32(args[0]), true);
     }
 
@@ -39,7 +38,7 @@ public class ScreenOneShot : IScreenElement
 
         // The board is torn down first, then its host GameObject is destroyed, so nothing created
         // in OnEnter outlives the screen.
-        blockBreakBoard.DestoryBlockBreakerBoard();
+        blockBreakBoard.DestroyBlockBreakerBoard();
         UnityEngine.Object.Destroy(blockBreakBoard.gameObject);
     }
 }

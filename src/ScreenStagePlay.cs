@@ -21,8 +21,7 @@ public class ScreenStagePlay : IScreenElement
 
         uipopup = UIPopupManager.Get.Show(uiName, screenElement.ToString(), Convert.ToInt32(args[0]));
 
-        GameObject m = new GameObject("BlockBreakBoard");
-        blockBreakBoard = m.AddComponent<BallVader_Stage_Board>();
+        blockBreakBoard = new GameObject("BlockBreakBoard").AddComponent<BallVader_Stage_Board>();
         blockBreakBoard.SetBlockBreakBoard(Convert.ToInt32(args[0]));
     }
 
@@ -33,7 +32,7 @@ public class ScreenStagePlay : IScreenElement
         uipopup.Close();
 
         // The board is torn down before its GameObject is destroyed.
-        blockBreakBoard.DestoryBlockBreakerBoard();
+        blockBreakBoard.DestroyBlockBreakerBoard();
         UnityEngine.Object.Destroy(blockBreakBoard.gameObject);
     }
 }

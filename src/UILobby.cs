@@ -11,7 +11,7 @@ public class UILobby : UIPopup
     public Text stageText;
 
     private static UILobby instance = null;
-    Image alramImage;
+    Image alarmImage;
     LoopScrollRect loopScrollRect;
     public Text advertisingTimer;
     public Image advertisingImage;
@@ -55,7 +55,7 @@ public class UILobby : UIPopup
         advText = Utility.GetComponent<Text>(transform, "TopRight/Bottom_adv/Text");
         playText = Utility.GetComponent<Text>(transform, "BottomCenter/Btn_play/Text");
         stageText = Utility.GetComponent<Text>(transform, "BottomCenter/Btn_play/stage");
-        alramImage = Utility.GetComponent<Image>(transform, "TopRight/Bottom_attendance/Alram");
+        alarmImage = Utility.GetComponent<Image>(transform, "TopRight/Bottom_attendance/Alram");
         
 
         UIEventDelegateUtils.SetOnClick(Utility.GetComponent<Button>(transform, "BottomCenter/Btn_play"), ClickPlayButton);
@@ -111,7 +111,7 @@ public class UILobby : UIPopup
         AdMobManager.Get.ShowAd(ADMob_advertisingType.banner_top);                                         
     }
 
-    public void laseStageText(string lastStage)
+    public void lastStageText(string lastStage)
     {
         stageText.text = TableText.Get.GetUIText("StageNumber", "{Number}", lastStage);
     }
@@ -161,11 +161,11 @@ public class UILobby : UIPopup
         UIPopupManager.Get.Show("UI_Login");
     }
 
-    public void RewardVideoBtnState(bool disableState)
+    public void RewardVideoBtnState(bool enableState)
     {
-        advertisingBtn.interactable = disableState;
+        advertisingBtn.interactable = enableState;
 
-        if (disableState == true)
+        if (enableState == true)
         {
             advertisingImage.color = Color.white;
         }

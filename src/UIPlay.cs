@@ -134,13 +134,13 @@ public class UIPlay : UIPopup, IEventListener
         inputBar = Utility.GetComponent<Scrollbar>(StartTurnTransform, "InputBar");
         // Dragging the aim bar reports aim values through onValueChanged, while the shot itself is
         // fired on pointer up.
-        inputBar.onValueChanged.AddListener(OnPointUp);
+        inputBar.onValueChanged.AddListener(OnInputBarValueChanged);
         // 0.5 is the bar's centre, and the bar returns to it after every shot or exit.
         inputBar.value = 0.5f;
 
         EventTrigger.Entry entry = new EventTrigger.Entry();
         entry.eventID = EventTriggerType.PointerUp;
-        entry.callback.AddListener(delegate (BaseEventData eventData) { OnPointerUP(); });
+        entry.callback.AddListener(delegate (BaseEventData eventData) { OnPointerUp(); });
         Utility.GetComponent<EventTrigger>(StartTurnTransform, "InputBar").triggers.Add(entry);
 
         entry = new EventTrigger.Entry();
@@ -171,7 +171,7 @@ public class UIPlay : UIPopup, IEventListener
                     stageValue = 1;
 
                 // Data
-                dbStage = TableStage.Get.GetStage(Convert.ToInt32(stageValue));
+                dbStage = TableStage.Get.GetStage(stageValue);
                 stageText.text = TableText.Get.GetUIText("StageNumber", "{Number}", dbStage.number.ToString());
 
                 Utility.SetVisible(itemBtns[(int)ItemType.Item_Ball_Reset - 1], false);
@@ -224,7 +224,7 @@ public class UIPlay : UIPopup, IEventListener
     /// While armed, a pointer below the player's Y sends the aim value; anywhere else it disarms,
     /// recentres the bar and sends an exit.
     /// </summary>
-    private void OnPointUp(float value)
+    private void OnInputBarValueChanged(float value)
     {
         if (isInputDown)
         {
@@ -240,7 +240,7 @@ public class UIPlay : UIPopup, IEventListener
         EventManager.Get.SendGameEvent(GameEventType.UIBallExit, value);
     }
 
-    void OnPointerUP()
+    void OnPointerUp()
     {
         // Only an armed press fires the shot, so a release without a prior enter does nothing.
         if (isInputDown)
@@ -288,7 +288,6 @@ public class UIPlay : UIPopup, IEventListener
 
     public void SetItemBtn(ItemType itemType)
     {
-        db.DB_Item dbItem = TableItem.Get.GetItem(itemType);
         int itemCount = GameManager.Get.ItemValue(itemType.ToString());
         int i = (int)itemType - 1;
 
@@ -349,7 +348,7 @@ public class UIPlay : UIPopup, IEventListener
                 {
                     // The ratio reduces to score / starCount_3, so the bar fills completely at
                     // three stars; for example, a score of 150 against 300 gives 0.5.
-                    progressBarImage.fillAmount = score / ((float)dbStage.starCount_1 / ((float)dbStage.starCount_1 / (float)dbStage.starCount_3));
+                    progressBarImage.fillAmount = score / (dbStage.starCount_1 / (dbStage.starCount_1 / dbStage.starCount_3));
 
                     Utility.SetVisible(starOnImage[0], score >= dbStage.starCount_1 ? true : false);
                     Utility.SetVisible(starOnImage[1], score >= dbStage.starCount_2 ? true : false);
@@ -370,9 +369,9 @@ public class UIPlay : UIPopup, IEventListener
                 break;
 
             case GameEventType.UIBestTurn:
-                int Besttrun = Convert.ToInt32(args[0]);
+                int bestTurn = Convert.ToInt32(args[0]);
                 // InFinite
-                Best_Turn_num_Text.text = Besttrun.ToString("n0");
+                Best_Turn_num_Text.text = bestTurn.ToString("n0");
                 break;
 
             case GameEventType.InitProgressBar:
