@@ -16,7 +16,7 @@ public class UILocalization : UIPopup
     public void SetLanguage(SystemLanguage systemLanguage)
     {
         TableText.Get.Language = systemLanguage;
-        UIPopupManager.Get.ChageLanguage();
+        UIPopupManager.Get.ChangeLanguage();
         Close();
     }
 

@@ -60,7 +60,7 @@ public class UIPopupManager
     }
 
 
-    public void ChageLanguage()
+    public void ChangeLanguage()
     {
         foreach(UIPopup p in uiPopupAssetList.Values)
         {
