@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class UIIntro : UIPopup , IEventListener
 {
     private Text MessageText;
-    private Text PrecentText;
+    private Text PercentText;
 
     private Image ProgressBarImage;
 
@@ -21,7 +21,7 @@ public class UIIntro : UIPopup , IEventListener
         base.OnAwake();
 
         MessageText = Utility.GetComponent<Text>(transform, "LoadingProgress/MessageText");
-        PrecentText = Utility.GetComponent<Text>(transform, "LoadingProgress/PrecentText");
+        PercentText = Utility.GetComponent<Text>(transform, "LoadingProgress/PrecentText");
 
         ProgressBarImage = Utility.GetComponent<Image>(transform, "LoadingProgress/Fill");
     }
@@ -42,7 +42,7 @@ public class UIIntro : UIPopup , IEventListener
             {
                 ProgressBarImage.fillAmount = InitalizeManager.Get().MainProgress;
                 // The format rounds to whole percent, e.g. 0.427 shows "43%".
-                PrecentText.text = string.Format("{0:n0}%", InitalizeManager.Get().MainProgress * 100.0f);
+                PercentText.text = string.Format("{0:n0}%", InitalizeManager.Get().MainProgress * 100.0f);
 
                 MessageText.text = InitalizeManager.Get().MainMessage;
             }
@@ -63,7 +63,7 @@ public class UIIntro : UIPopup , IEventListener
             // Over the 2 second countdown the bar climbs from 50% to 100%: 1.0 seconds left gives
             // 0.5 + (0.5 - 0.25) = 0.75.
             ProgressBarImage.fillAmount = 0.5f + (0.5f - (AdvanceTime / 4.0f));
-            PrecentText.text = string.Format("{0:n0}%", ProgressBarImage.fillAmount * 100.0f);
+            PercentText.text = string.Format("{0:n0}%", ProgressBarImage.fillAmount * 100.0f);
         }
     }
 
@@ -100,7 +100,7 @@ public class UIIntro : UIPopup , IEventListener
                     isIntro = true;
 
                     ProgressBarImage.fillAmount = 0.5f;
-                    PrecentText.text = "50%";
+                    PercentText.text = "50%";
                     MessageText.text = TableText.Get.GetUIText("Loading");
 
                     isAdvance = true;
