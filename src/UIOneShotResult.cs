@@ -82,8 +82,8 @@ public class UIOneShotResult : UIPopup
             // Example: a score of 1000 with half the duration gone shows 500.
             if (_playTime < CountDuration)
             {
-                int num = (int)((float)_nScore * (_playTime / CountDuration));
-                textScore_num.text = string.Format("{0:n0}", num);
+                int shownScore = (int)(_nScore * (_playTime / CountDuration));
+                textScore_num.text = string.Format("{0:n0}", shownScore);
                 _playTime += Time.deltaTime;
             }
             else if (_playTime >= CountDuration)
