@@ -37,8 +37,6 @@ public class UIPrivacyPolicySetting : UIPopup
         int marginTop = (int)Mathf.Abs(height / 2);
         int marginRight = (int)Mathf.Abs(width / 2);
         int marginbottom = (int)Mathf.Abs(height / 2);
-        float referenceH = 1280.0f;
-        float rateA = Screen.height / referenceH;
 
         int marginLeft2 = (int)(marginLeft * scale);
         int marginTop2 = (int)(marginTop * scale);
