@@ -86,11 +86,11 @@ public class UIPrivacyPolicy : UIPopup, IEventListener
 
     public void OnBtnPrivacy()
     {
-        UIPopup uiPopup = UIPopupManager.Get.Show("UI_Privacy Policy_Setting","Privacy");
+        UIPopupManager.Get.Show("UI_Privacy Policy_Setting","Privacy");
     }
     public void OnBtnTerms()
     {
-        UIPopup uiPopup = UIPopupManager.Get.Show("UI_Terms of Service_Setting","Terms");
+        UIPopupManager.Get.Show("UI_Terms of Service_Setting","Terms");
     }
 
     /// <summary>

@@ -293,17 +293,17 @@ public class UISetting : UIPopup
 
 	public void OnBtnPrivacy ()
 	{
-		var popup = UIPopupManager.Get.Show ("UI_Privacy Policy_Setting","Privacy");
+		UIPopupManager.Get.Show ("UI_Privacy Policy_Setting","Privacy");
 	}
 
 	public void OnBtnTerms ()
 	{
-		var popup = UIPopupManager.Get.Show ("UI_Terms of Service_Setting","Terms");
+		UIPopupManager.Get.Show ("UI_Terms of Service_Setting","Terms");
 	}
 
 	public void OnBtnLocalization ()
 	{
-		var popup = UIPopupManager.Get.Show ("UI_Localization");
+		UIPopupManager.Get.Show ("UI_Localization");
 	}
 
 	protected override void OnBack ()
