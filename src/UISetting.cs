@@ -15,8 +15,8 @@ public class UISetting : UIPopup
 	private int loadStage;
 	private int loadStar;
 
-	private int s;
-	private int t;
+	private int keyOffset;
+	private int valueOffset;
 
 	private delegate void Callback();
 	private Callback callback;
@@ -184,24 +184,24 @@ public class UISetting : UIPopup
 			OnClickClose ();
 			MessageBox.Show ($"No Data saved to the cloud");                    
 		} else {                                      
-			s = 0;    //key
-			t = 1;    //Value
+			keyOffset = 0;    //key
+			valueOffset = 1;    //Value
 
 			// The trailing comma from the save leaves an empty last element after splitting.
 			string[] gameLoadSplit = gameLoadData.Split (new[] { ',' });
 
-			// Reads one pair per entry already in dictionaryItem. Because s grows with i, the key
+			// Reads one pair per entry already in dictionaryItem. Because keyOffset grows with i, the key
 			// is at 2i and the value at 2i+1 (i=1 gives indices 2 and 3). int.Parse throws on a
 			// non-numeric value.
 			for (int i = 0; i <= GameManager.Get.playerInfo.dictionaryItem.Count - 1; i++)
 			{
-				string key = gameLoadSplit [i + s].ToString ();
-				int value = int.Parse (gameLoadSplit [i + t]);
+				string key = gameLoadSplit [i + keyOffset].ToString ();
+				int value = int.Parse (gameLoadSplit [i + valueOffset]);
 
 				GameManager.Get.playerInfo.dictionaryItem [key] = value;
 
-				s = s + 1;
-				t = t + 1;
+				keyOffset = keyOffset + 1;
+				valueOffset = valueOffset + 1;
 			}
 		}
 	}
@@ -218,8 +218,8 @@ public class UISetting : UIPopup
 			GameManager.Get.playerInfo.dictionaryStageClear.Remove (stageKey);
 		}
 
-		s = 0;    //key
-		t = 1;    //Value
+		keyOffset = 0;    //key
+		valueOffset = 1;    //Value
 
 		// Stage pairs are read from split index 14 onward, directly after seven key/value item
 		// pairs.
@@ -232,8 +232,8 @@ public class UISetting : UIPopup
 		// and 19 are read.
 		for (int i = stageLevelVal; i <= gameLoadSplit.Length / 2 + 6; i++)
 		{            
-			loadStage = int.Parse (gameLoadSplit [i + s]);
-			loadStar = int.Parse (gameLoadSplit [i + t]);
+			loadStage = int.Parse (gameLoadSplit [i + keyOffset]);
+			loadStar = int.Parse (gameLoadSplit [i + valueOffset]);
 
 			// When a stage number repeats, the first value read is kept.
 			if (!GameManager.Get.playerInfo.dictionaryStageClear.ContainsKey (loadStage))
@@ -241,8 +241,8 @@ public class UISetting : UIPopup
 				GameManager.Get.playerInfo.dictionaryStageClear.Add (loadStage, loadStar);
 			}
 
-			s = s + 1;
-			t = t + 1;
+			keyOffset = keyOffset + 1;
+			valueOffset = valueOffset + 1;
 		}
 		callback ();
 	}
