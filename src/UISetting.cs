@@ -281,9 +281,9 @@ public class UISetting : UIPopup
 	public void OnBtnSupport ()
 	{
 		string to = "support@studio.example";
-		string subject2 = EscapeURL ("★BallVader★ SupportMail");
+		string subject = EscapeURL ("★BallVader★ SupportMail");
 
-		Application.OpenURL ("mailto:" + to + "?subject=" + subject2 + "&body=");
+		Application.OpenURL ("mailto:" + to + "?subject=" + subject + "&body=");
 	}
 
 	private string EscapeURL (string url)
