@@ -94,10 +94,10 @@ public class UISetting : UIPopup
 		loadButton.interactable = false;
 		StageSave ();
 
-		MessageBox.Show ("Data Saving completed.", (UnityEngine.Events.UnityAction)(() => {
+		MessageBox.Show ("Data Saving completed.", () => {
 			MessageBox.Hide ();
 			this.OnClickClose ();
-		}), "OK");
+		}, "OK");
 	}
 
 	public void ClickLoad ()
@@ -122,7 +122,7 @@ public class UISetting : UIPopup
 
 		foreach (KeyValuePair<string, int> item in GameManager.Get.playerInfo.dictionaryItem)
 		{
-			dataKey = item.Key.ToString ();
+			dataKey = item.Key;
 			dataValue = item.Value.ToString ();
 			gameSaveData = gameSaveData + dataKey + "," + dataValue + ",";
 		}
@@ -195,7 +195,7 @@ public class UISetting : UIPopup
 			// non-numeric value.
 			for (int i = 0; i <= GameManager.Get.playerInfo.dictionaryItem.Count - 1; i++)
 			{
-				string key = gameLoadSplit [i + keyOffset].ToString ();
+				string key = gameLoadSplit [i + keyOffset];
 				int value = int.Parse (gameLoadSplit [i + valueOffset]);
 
 				GameManager.Get.playerInfo.dictionaryItem [key] = value;
