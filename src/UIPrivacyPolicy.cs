@@ -32,7 +32,7 @@ public class UIPrivacyPolicy : UIPopup, IEventListener
     private void Start()
     {
         // Start runs after Awake, so the OK button begins disabled until both checks are set.
-        IsAllCheck();
+        UpdateBtnOK();
     }
 
     // Update is called once per frame
@@ -52,12 +52,12 @@ public class UIPrivacyPolicy : UIPopup, IEventListener
     public void OnBtnPrivacyAgree(bool agree)
     {
         _IsPrivacyAgree = agree;
-        IsAllCheck();
+        UpdateBtnOK();
     }
     public void OnBtnTermsAgree(bool agree)
     {
         _IsTermsAgree = agree;
-        IsAllCheck();
+        UpdateBtnOK();
     }
     public void OnBtnOK()
     {
@@ -68,7 +68,7 @@ public class UIPrivacyPolicy : UIPopup, IEventListener
         Close();
     }
 
-    void IsAllCheck()
+    void UpdateBtnOK()
     {
         BtnOK.interactable = _IsPrivacyAgree && _IsTermsAgree;
     }
