@@ -6,7 +6,7 @@ public class InitalizeManager : MonoBehaviour
 {
     private static InitalizeManager initializeSettingManager = null;
 
-    private Dictionary<E_PatchType, IInitializeProcess> m_dicInitailzeProcesses = new Dictionary<E_PatchType, IInitializeProcess>();
+    private Dictionary<E_PatchType, IInitializeProcess> m_dicInitializeProcesses = new Dictionary<E_PatchType, IInitializeProcess>();
 
     private IInitializeProcess m_currentInitProcess;
     
@@ -79,7 +79,7 @@ public class InitalizeManager : MonoBehaviour
     }
     void AddPatchProcess(IInitializeProcess initializeProcess)
     {
-        m_dicInitailzeProcesses.Add(initializeProcess.PatchType, initializeProcess);
+        m_dicInitializeProcesses.Add(initializeProcess.PatchType, initializeProcess);
     }
     public void StartPatch()
     {
@@ -136,7 +136,7 @@ public class InitalizeManager : MonoBehaviour
     }
     public IInitializeProcess GetPatchProcess(E_PatchType patchType)
     {
-        IInitializeProcess patchProcess = m_dicInitailzeProcesses[patchType];
+        IInitializeProcess patchProcess = m_dicInitializeProcesses[patchType];
         return patchProcess;
     }
 }
