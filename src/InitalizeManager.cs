@@ -149,7 +149,7 @@ public abstract class IInitializeProcess
     {
         get;
     }
-    public abstract void EndProcess(string reslutText);
+    public abstract void EndProcess(string resultText);
     public IInitializeProcess(InitalizeManager initalizeManager)
     {
         m_initalizeManager = initalizeManager;

@@ -24,7 +24,7 @@ public class LoadTable_Process : IInitializeProcess
         m_state = E_PatchState.Processing;
         m_initalizeManager.StartCoroutine(LoadScript());
     }
-    public override void EndProcess(string reslutText)
+    public override void EndProcess(string resultText)
     {
         m_initalizeManager.EndPatch();
     }

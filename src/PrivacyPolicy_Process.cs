@@ -36,7 +36,7 @@ public class PrivacyPolicy_Process : IInitializeProcess
 
     }
 
-    public override void EndProcess(string reslutText)
+    public override void EndProcess(string resultText)
     {
         m_initalizeManager.NextStep(E_PatchType.ManagerInitialize);
     }

@@ -63,7 +63,7 @@ public class signin_Process : IInitializeProcess
                 break;
         }
     }
-    public override void EndProcess(string reslutText)
+    public override void EndProcess(string resultText)
     {
         m_initalizeManager.NextStep(E_PatchType.LoadDataTable);
     }
