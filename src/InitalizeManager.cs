@@ -136,8 +136,7 @@ public class InitalizeManager : MonoBehaviour
     }
     public IInitializeProcess GetPatchProcess(E_PatchType patchType)
     {
-        IInitializeProcess patchProcess = m_dicInitializeProcesses[patchType];
-        return patchProcess;
+        return m_dicInitializeProcesses[patchType];
     }
 }
 public abstract class IInitializeProcess
