@@ -32,14 +32,14 @@ public class ManagerInitialize_Process : IInitializeProcess
     {
         if (GameManager.Get == null)
         {
-            GameObject GameManager = new GameObject("GameManager");
-            GameManager.AddComponent<GameManager>();
+            GameObject gameManagerObject = new GameObject("GameManager");
+            gameManagerObject.AddComponent<GameManager>();
         }
 
         if (SoundManager.Get == null)
         {
-            GameObject SoundManager = new GameObject("SoundManager");
-            SoundManager.AddComponent<SoundManager>();
+            GameObject soundManagerObject = new GameObject("SoundManager");
+            soundManagerObject.AddComponent<SoundManager>();
         }
 
         AdMobManager.Get.Init();
