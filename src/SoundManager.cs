@@ -110,7 +110,7 @@ public class SoundManager : MonoBehaviour {
 		}
 	}
 
-	public void PlaySFX3D(string clipName, Vector3 postion)
+	public void PlaySFX3D(string clipName, Vector3 position)
 	{
 		if(GameManager.Get.SFXVolume == false)
 			return;
@@ -121,14 +121,14 @@ public class SoundManager : MonoBehaviour {
 			m_sfxPoolList.Remove(clipName);
 
 			sfx.gameObject.SetActive(true);
-			sfx.Play(1, postion);
+			sfx.Play(1, position);
 
 			m_sfxUsedList.Add(clipName, sfx);
 		}
 		else if(m_sfxUsedList.ContainsKey(clipName))
 		{
 			SFXPlayer player = m_sfxUsedList[clipName];
-			player.Play(1,postion);
+			player.Play(1,position);
 		}
 		else
 		{
@@ -141,7 +141,7 @@ public class SoundManager : MonoBehaviour {
 
 			var player = sfx.AddComponent<SFXPlayer>();
 			player.SfxClip = clip;
-			player.Play(1,postion);
+			player.Play(1,position);
 
 			m_sfxUsedList.Add(clipName, player);
 		}
