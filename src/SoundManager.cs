@@ -198,8 +198,6 @@ public class SoundManager : MonoBehaviour {
 
 	IEnumerator _StopMusic(float fadeTime)
 	{
-		AudioClip audioClip = null;
-
 		// The name is cleared before any fade so PlayMusic and StopMusic see no current track
 		// during the fade.
 		m_bgmClipName = string.Empty;
@@ -224,7 +222,6 @@ public class SoundManager : MonoBehaviour {
 		m_bgmAudioSource.volume = 0;
 		m_bgmAudioSource.Stop();
 
-		audioClip = m_bgmAudioSource.clip;
 		m_bgmAudioSource.clip = null;
 	}
 
