@@ -6,7 +6,7 @@ public class SFXPlayer : MonoBehaviour
 
     private AudioClip m_sfxClip;
 
-    protected int FixinPlayCount; //제한된 사운드 재생이라 sfx에만 넣어주자. bgm은 선언할 필요가 없어서.... 
+    protected int FramePlayCount; //제한된 사운드 재생이라 sfx에만 넣어주자. bgm은 선언할 필요가 없어서.... 
 
     void Awake()
     {
@@ -33,10 +33,10 @@ public class SFXPlayer : MonoBehaviour
     }
     public void Play(float volume = 1)
     {
-        if (FixinPlayCount < 1)
+        if (FramePlayCount < 1)
         {
             m_audioSource.PlayOneShot(m_sfxClip, volume);
-            FixinPlayCount++;
+            FramePlayCount++;
         }
     }
     public void Stop()
@@ -46,6 +46,6 @@ public class SFXPlayer : MonoBehaviour
 
     private void Update()
     {
-        FixinPlayCount = 0;
+        FramePlayCount = 0;
     }
 }
