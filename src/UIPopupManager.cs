@@ -107,8 +107,7 @@ public class UIPopupManager
         else
         {
 #region Resources.Load
-            GameObject popupGameObject = null;
-            popupGameObject = Resources.Load<GameObject>("UIPopups/" + uiPopupName);
+            GameObject popupGameObject = Resources.Load<GameObject>("UIPopups/" + uiPopupName);
 
             if (null != popupGameObject)
             {
@@ -129,8 +128,7 @@ public class UIPopupManager
         if (InstantiateObject == null)
             return null;
 
-        GameObject instGameObject;
-        instGameObject = UnityEngine.Object.Instantiate(InstantiateObject) as GameObject;
+        GameObject instGameObject = UnityEngine.Object.Instantiate(InstantiateObject) as GameObject;
 
         UIPopup uiPopup = instGameObject.GetComponent<UIPopup>();
         // The instance is renamed to its key, which Hide and DestroyUI rely on when they close it.
