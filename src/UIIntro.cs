@@ -11,7 +11,7 @@ public class UIIntro : UIPopup , IEventListener
 
     private Image ProgressBarImage;
 
-    private bool isIntro = false;
+    private bool isPatchEnded = false;
 
     private bool isAdvance = false;
     private float AdvanceTime;
@@ -36,7 +36,7 @@ public class UIIntro : UIPopup , IEventListener
     private void Update()
     {
         // Until EndPatch arrives the bar mirrors the initializer's MainProgress from 0 to 1.
-        if (!isIntro)
+        if (!isPatchEnded)
         {
             if (InitalizeManager.Get() != null)
             {
@@ -97,7 +97,7 @@ public class UIIntro : UIPopup , IEventListener
                 {
                     // Ends mirroring of the initializer; the bar then restarts from 50% and the
                     // lobby opens after 2 seconds.
-                    isIntro = true;
+                    isPatchEnded = true;
 
                     ProgressBarImage.fillAmount = 0.5f;
                     PercentText.text = "50%";
