@@ -36,14 +36,14 @@ public class UIPrivacyPolicySetting : UIPopup
         int marginLeft = (int)Mathf.Abs(width / 2);
         int marginTop = (int)Mathf.Abs(height / 2);
         int marginRight = (int)Mathf.Abs(width / 2);
-        int marginbottom = (int)Mathf.Abs(height / 2);
+        int marginBottom = (int)Mathf.Abs(height / 2);
 
-        int marginLeft2 = (int)(marginLeft * scale);
-        int marginTop2 = (int)(marginTop * scale);
-        int marginRight2 = (int)(marginRight * scale);
-        int marginbottom2 = (int)(marginbottom * scale);
+        int scaledMarginLeft = (int)(marginLeft * scale);
+        int scaledMarginTop = (int)(marginTop * scale);
+        int scaledMarginRight = (int)(marginRight * scale);
+        int scaledMarginBottom = (int)(marginBottom * scale);
 
-        webViewObject.SetMargins(marginLeft2, marginTop2, marginRight2, marginbottom2);
+        webViewObject.SetMargins(scaledMarginLeft, scaledMarginTop, scaledMarginRight, scaledMarginBottom);
         webViewObject.LoadURL(Utility.LocalFilePath_Android(HtmlFileName));
     }
     protected override void OnShow()
