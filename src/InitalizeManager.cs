@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class InitalizeManager : MonoBehaviour
 {
-    private static InitalizeManager initializeSettingManager = null;
+    private static InitalizeManager instance = null;
 
     private Dictionary<E_PatchType, IInitializeProcess> m_dicInitializeProcesses = new Dictionary<E_PatchType, IInitializeProcess>();
 
@@ -56,9 +56,9 @@ public class InitalizeManager : MonoBehaviour
         if (gameObject == null)
         {
             gameObject = new GameObject("InitalizeManager");
-            initializeSettingManager = gameObject.AddComponent<InitalizeManager>();
-            initializeSettingManager.Initialize();
-            return initializeSettingManager;
+            instance = gameObject.AddComponent<InitalizeManager>();
+            instance.Initialize();
+            return instance;
         }
         else
         {
@@ -67,7 +67,7 @@ public class InitalizeManager : MonoBehaviour
     }
     public static InitalizeManager Get()
     {
-        return initializeSettingManager;
+        return instance;
     }
 
     void Initialize()
