@@ -4,9 +4,9 @@ using UnityEngine;
 
 public class InitalizeManager : MonoBehaviour
 {
-    private static InitalizeManager initializeSettingManager = null;
+    private static InitalizeManager instance = null;
 
-    private Dictionary<E_PatchType, IInitializeProcess> m_dicInitailzeProcesses = new Dictionary<E_PatchType, IInitializeProcess>();
+    private Dictionary<E_PatchType, IInitializeProcess> m_dicInitializeProcesses = new Dictionary<E_PatchType, IInitializeProcess>();
 
     private IInitializeProcess m_currentInitProcess;
     
@@ -56,9 +56,9 @@ public class InitalizeManager : MonoBehaviour
         if (gameObject == null)
         {
             gameObject = new GameObject("InitalizeManager");
-            initializeSettingManager = gameObject.AddComponent<InitalizeManager>();
-            initializeSettingManager.Initialize();
-            return initializeSettingManager;
+            instance = gameObject.AddComponent<InitalizeManager>();
+            instance.Initialize();
+            return instance;
         }
         else
         {
@@ -67,7 +67,7 @@ public class InitalizeManager : MonoBehaviour
     }
     public static InitalizeManager Get()
     {
-        return initializeSettingManager;
+        return instance;
     }
 
     void Initialize()
@@ -79,7 +79,7 @@ public class InitalizeManager : MonoBehaviour
     }
     void AddPatchProcess(IInitializeProcess initializeProcess)
     {
-        m_dicInitailzeProcesses.Add(initializeProcess.PatchType, initializeProcess);
+        m_dicInitializeProcesses.Add(initializeProcess.PatchType, initializeProcess);
     }
     public void StartPatch()
     {
@@ -136,8 +136,7 @@ public class InitalizeManager : MonoBehaviour
     }
     public IInitializeProcess GetPatchProcess(E_PatchType patchType)
     {
-        IInitializeProcess patchProcess = m_dicInitailzeProcesses[patchType];
-        return patchProcess;
+        return m_dicInitializeProcesses[patchType];
     }
 }
 public abstract class IInitializeProcess
@@ -149,7 +148,7 @@ public abstract class IInitializeProcess
     {
         get;
     }
-    public abstract void EndProcess(string reslutText);
+    public abstract void EndProcess(string resultText);
     public IInitializeProcess(InitalizeManager initalizeManager)
     {
         m_initalizeManager = initalizeManager;

@@ -15,8 +15,8 @@ public class UISetting : UIPopup
 	private int loadStage;
 	private int loadStar;
 
-	private int s;
-	private int t;
+	private int keyOffset;
+	private int valueOffset;
 
 	private delegate void Callback();
 	private Callback callback;
@@ -94,10 +94,10 @@ public class UISetting : UIPopup
 		loadButton.interactable = false;
 		StageSave ();
 
-		MessageBox.Show ("Data Saving completed.", (UnityEngine.Events.UnityAction)(() => {
+		MessageBox.Show ("Data Saving completed.", () => {
 			MessageBox.Hide ();
 			this.OnClickClose ();
-		}), "OK");
+		}, "OK");
 	}
 
 	public void ClickLoad ()
@@ -122,7 +122,7 @@ public class UISetting : UIPopup
 
 		foreach (KeyValuePair<string, int> item in GameManager.Get.playerInfo.dictionaryItem)
 		{
-			dataKey = item.Key.ToString ();
+			dataKey = item.Key;
 			dataValue = item.Value.ToString ();
 			gameSaveData = gameSaveData + dataKey + "," + dataValue + ",";
 		}
@@ -184,24 +184,24 @@ public class UISetting : UIPopup
 			OnClickClose ();
 			MessageBox.Show ($"No Data saved to the cloud");                    
 		} else {                                      
-			s = 0;    //key
-			t = 1;    //Value
+			keyOffset = 0;    //key
+			valueOffset = 1;    //Value
 
 			// The trailing comma from the save leaves an empty last element after splitting.
 			string[] gameLoadSplit = gameLoadData.Split (new[] { ',' });
 
-			// Reads one pair per entry already in dictionaryItem. Because s grows with i, the key
+			// Reads one pair per entry already in dictionaryItem. Because keyOffset grows with i, the key
 			// is at 2i and the value at 2i+1 (i=1 gives indices 2 and 3). int.Parse throws on a
 			// non-numeric value.
 			for (int i = 0; i <= GameManager.Get.playerInfo.dictionaryItem.Count - 1; i++)
 			{
-				string key = gameLoadSplit [i + s].ToString ();
-				int value = int.Parse (gameLoadSplit [i + t]);
+				string key = gameLoadSplit [i + keyOffset];
+				int value = int.Parse (gameLoadSplit [i + valueOffset]);
 
 				GameManager.Get.playerInfo.dictionaryItem [key] = value;
 
-				s = s + 1;
-				t = t + 1;
+				keyOffset = keyOffset + 1;
+				valueOffset = valueOffset + 1;
 			}
 		}
 	}
@@ -218,8 +218,8 @@ public class UISetting : UIPopup
 			GameManager.Get.playerInfo.dictionaryStageClear.Remove (stageKey);
 		}
 
-		s = 0;    //key
-		t = 1;    //Value
+		keyOffset = 0;    //key
+		valueOffset = 1;    //Value
 
 		// Stage pairs are read from split index 14 onward, directly after seven key/value item
 		// pairs.
@@ -232,8 +232,8 @@ public class UISetting : UIPopup
 		// and 19 are read.
 		for (int i = stageLevelVal; i <= gameLoadSplit.Length / 2 + 6; i++)
 		{            
-			loadStage = int.Parse (gameLoadSplit [i + s]);
-			loadStar = int.Parse (gameLoadSplit [i + t]);
+			loadStage = int.Parse (gameLoadSplit [i + keyOffset]);
+			loadStar = int.Parse (gameLoadSplit [i + valueOffset]);
 
 			// When a stage number repeats, the first value read is kept.
 			if (!GameManager.Get.playerInfo.dictionaryStageClear.ContainsKey (loadStage))
@@ -241,8 +241,8 @@ public class UISetting : UIPopup
 				GameManager.Get.playerInfo.dictionaryStageClear.Add (loadStage, loadStar);
 			}
 
-			s = s + 1;
-			t = t + 1;
+			keyOffset = keyOffset + 1;
+			valueOffset = valueOffset + 1;
 		}
 		callback ();
 	}
@@ -281,9 +281,9 @@ public class UISetting : UIPopup
 	public void OnBtnSupport ()
 	{
 		string to = "support@studio.example";
-		string subject2 = EscapeURL ("★BallVader★ SupportMail");
+		string subject = EscapeURL ("★BallVader★ SupportMail");
 
-		Application.OpenURL ("mailto:" + to + "?subject=" + subject2 + "&body=");
+		Application.OpenURL ("mailto:" + to + "?subject=" + subject + "&body=");
 	}
 
 	private string EscapeURL (string url)
@@ -293,17 +293,17 @@ public class UISetting : UIPopup
 
 	public void OnBtnPrivacy ()
 	{
-		var popup = UIPopupManager.Get.Show ("UI_Privacy Policy_Setting","Privacy");
+		UIPopupManager.Get.Show ("UI_Privacy Policy_Setting","Privacy");
 	}
 
 	public void OnBtnTerms ()
 	{
-		var popup = UIPopupManager.Get.Show ("UI_Terms of Service_Setting","Terms");
+		UIPopupManager.Get.Show ("UI_Terms of Service_Setting","Terms");
 	}
 
 	public void OnBtnLocalization ()
 	{
-		var popup = UIPopupManager.Get.Show ("UI_Localization");
+		UIPopupManager.Get.Show ("UI_Localization");
 	}
 
 	protected override void OnBack ()
