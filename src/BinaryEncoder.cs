@@ -97,7 +97,7 @@ public class BinaryEncoder
 	public void Encode(ulong value)
 	{
 		UInt32 high = (UInt32)(value / mask32bits);
-		UInt32 low = (UInt32)((UInt64)value - high * mask32bits);
+		UInt32 low = (UInt32)(value - high * mask32bits);
 
 		Encode(low);
 		Encode(high);

@@ -480,7 +480,7 @@ public class TableSettings : ITable
     //----------------------------------------------------------------------------------------------------
     public int Setting(string setting, int defaultValue = 0)
     {
-        int value = (int)defaultValue;
+        int value = defaultValue;
 
         if (null != dbClientSettings)
         {
