@@ -13,7 +13,7 @@ public struct FixedPoint
 	public static readonly FixedPoint MinValue = FromRawValue(int.MinValue);
 	public static readonly FixedPoint MaxValue = FromRawValue(int.MaxValue);
 	public static readonly FixedPoint Zero = FromRawValue(0);
-	public static readonly FixedPoint One = FromRawValue(100);
+	public static readonly FixedPoint One = FromRawValue(Mathi.INT_UNIT);
 	public static readonly FixedPoint PointOne = FromRawValue(10);
 	public static readonly FixedPoint PointZeroOne = FromRawValue(1);
 	public static readonly FixedPoint Two = From(2, 0, 0);
@@ -170,20 +170,19 @@ public struct FixedPoint
 	public int PercentageModifier(int value)
 	{
 		value *= this.RawValue;
-		return value / 100;
+		return value / Mathi.INT_UNIT;
 	}
 
 	public FixedPoint Square()
 	{
 		// 1.50 squared is 150 * 150 / 100 = 225, which is 2.25.
-		this.RawValue = this.RawValue * this.RawValue / 100;
+		this.RawValue = this.RawValue * this.RawValue / Mathi.INT_UNIT;
 		return this;
 	}
 
 	public FixedPoint SquareRoot()
 	{
-		FixedPoint result = FromRawValue((int)Mathi.Sqrt((uint)(RawValue*100)));
-		return result;
+		return FromRawValue((int)Mathi.Sqrt((uint)(RawValue*Mathi.INT_UNIT)));
 	}
 
 	public static FixedPoint operator -(FixedPoint a)
@@ -205,14 +204,14 @@ public struct FixedPoint
 	{
 		// Divides by 100 after the product to stay in hundredths, truncating toward zero: 1.50 *
 		// 2.00 = 150 * 200 / 100 = 300.
-		return FromRawValue(v1.RawValue * v2.RawValue / 100);
+		return FromRawValue(v1.RawValue * v2.RawValue / Mathi.INT_UNIT);
 	}
 
 	public static FixedPoint operator /(FixedPoint v1, FixedPoint v2)
 	{
 		// Scales the numerator first to keep two decimals: 1.00 / 3.00 = 100 * 100 / 300 = 33. A
 		// zero divisor throws.
-		return FromRawValue(v1.RawValue * 100 / v2.RawValue);
+		return FromRawValue(v1.RawValue * Mathi.INT_UNIT / v2.RawValue);
 	}
 
 	public static bool operator ==(FixedPoint v1, FixedPoint v2)
@@ -253,7 +252,7 @@ public struct FixedPoint
 	public override string ToString()
 	{
 		// The sign is printed separately, so raw -5 shows as "-0.05".
-		return string.Format("{0}{1}.{2}", 0 <= RawValue ? string.Empty : "-", Mathi.Abs(RawValue) / 100, (Mathi.Abs(RawValue) % 100).ToString("D2"));
+		return string.Format("{0}{1}.{2}", 0 <= RawValue ? string.Empty : "-", Mathi.Abs(RawValue) / Mathi.INT_UNIT, (Mathi.Abs(RawValue) % Mathi.INT_UNIT).ToString("D2"));
 	}
 
 	public float ToNondeterministic()

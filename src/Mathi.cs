@@ -6,7 +6,7 @@ using UnityEngine;
 public static class Mathi
 {
 	public const int INT_UNIT = 100;
-	public const float INV_INT_UNIT = 1.0f / 100.0f;
+	public const float INV_INT_UNIT = 1.0f / INT_UNIT;
 
 	/// <summary>
 	/// sinTable and cosTable are indexed by whole degrees from 0 to 359 and hold values in
@@ -59,8 +59,7 @@ public static class Mathi
 	{
 		// Scaling by 100 keeps the root in hundredths: 2.00 is raw 200, times 100 is 20000, whose
 		// root is 141, which is 1.41.
-		FixedPoint result = FixedPoint.FromRawValue((int)Mathi.Sqrt((uint)(v.RawValue * INT_UNIT)));
-		return result;
+		return FixedPoint.FromRawValue((int)Mathi.Sqrt((uint)(v.RawValue * INT_UNIT)));
 	}
 
 	/// <summary>
@@ -109,7 +108,7 @@ public static class Mathi
 	public static int FloatToBigInt(float f)
 	{
 		// Mathf.RoundToInt sends exact .5 ties to the even integer.
-		return Mathf.RoundToInt(f * 100.0f);
+		return Mathf.RoundToInt(f * Mathi.INT_UNIT);
 	}
 
 	public static int CeilToInt(FixedPoint value)
