@@ -37,14 +37,14 @@ public struct FixedPoint
 		RawValue = value.RawValue;
 	}
 
-	public FixedPoint(int intgerPart)
+	public FixedPoint(int integerPart)
 	{
-		RawValue = Mathi.IntToBigInt(intgerPart);
+		RawValue = Mathi.IntToBigInt(integerPart);
 	}
 
-	public FixedPoint(int intgerPart, int tenths)
+	public FixedPoint(int integerPart, int tenths)
 	{
-		RawValue = Mathi.IntToBigInt(intgerPart);
+		RawValue = Mathi.IntToBigInt(integerPart);
 		if(0 != tenths)
 		{
 			// The parts are added, not sign-matched, so (-1, 5) gives -100 + 50 = raw -50, which
@@ -53,9 +53,9 @@ public struct FixedPoint
 		}
 	}
 
-	public FixedPoint(int intgerPart, int tenths, int hundredths)
+	public FixedPoint(int integerPart, int tenths, int hundredths)
 	{
-		RawValue = Mathi.IntToBigInt(intgerPart);
+		RawValue = Mathi.IntToBigInt(integerPart);
 
 		if (0 != tenths)
 		{
@@ -83,38 +83,38 @@ public struct FixedPoint
 		return new FixedPoint(value);
 	}
 
-	public static FixedPoint From(int intgerPart)
+	public static FixedPoint From(int integerPart)
 	{
-		return new FixedPoint(intgerPart);
+		return new FixedPoint(integerPart);
 	}
 
-	public static FixedPoint From(int intgerPart, int tenths)
+	public static FixedPoint From(int integerPart, int tenths)
 	{
-		return new FixedPoint(intgerPart, tenths);
+		return new FixedPoint(integerPart, tenths);
 	}
 
-	public static FixedPoint From(int intgerPart, int tenths, int hundredths)
+	public static FixedPoint From(int integerPart, int tenths, int hundredths)
 	{
-		return new FixedPoint(intgerPart, tenths, hundredths);
+		return new FixedPoint(integerPart, tenths, hundredths);
 	}
 
-	public void Set(int intgerPart)
+	public void Set(int integerPart)
 	{
-		RawValue = Mathi.IntToBigInt(intgerPart);
+		RawValue = Mathi.IntToBigInt(integerPart);
 	}
 
-	public void Set(int intgerPart, int tenths)
+	public void Set(int integerPart, int tenths)
 	{
-		RawValue = Mathi.IntToBigInt(intgerPart);
+		RawValue = Mathi.IntToBigInt(integerPart);
 		if (0 != tenths)
 		{
 			RawValue += PointOne.RawValue * tenths;
 		}
 	}
 
-	public void Set(int intgerPart, int tenths, int hundredths)
+	public void Set(int integerPart, int tenths, int hundredths)
 	{
-		RawValue = Mathi.IntToBigInt(intgerPart);
+		RawValue = Mathi.IntToBigInt(integerPart);
 
 		if (0 != tenths)
 		{
@@ -150,15 +150,15 @@ public struct FixedPoint
 	}
 
 	/// <summary>
-	/// Changes this value in place and also returns it. The same holds for DivedeByInt and Square.
+	/// Changes this value in place and also returns it. The same holds for DivideByInt and Square.
 	/// </summary>
-	public FixedPoint MultipleByInt(int value)
+	public FixedPoint MultiplyByInt(int value)
 	{
 		this.RawValue *= value;
 		return this;
 	}
 
-	public FixedPoint DivedeByInt(int value)
+	public FixedPoint DivideByInt(int value)
 	{
 		this.RawValue /= value;
 		return this;
