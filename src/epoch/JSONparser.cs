@@ -169,7 +169,7 @@ namespace epoch
         }
 
 
-        static bool IsDelimeter (char c)
+        static bool IsDelimiter (char c)
         {
             switch (c) {
             case '[':
@@ -255,7 +255,7 @@ namespace epoch
             s = s.TrimStart ();
             string parsed = string.Empty;
             if (s.Length > 0) {
-                if (IsDelimeter (s [0])) {
+                if (IsDelimiter (s [0])) {
                     parsed = s.Substring (0, 1);
                     s = s.Substring (1);
                 } else if (s [0] == '\"') {
@@ -266,7 +266,7 @@ namespace epoch
                     // Numbers, true, false and null end at whitespace or a delimiter. They are
                     // passed on as raw text, not converted.
                     foreach (char c in s) {
-                        if (Char.IsWhiteSpace (c) || IsDelimeter (c)) {
+                        if (Char.IsWhiteSpace (c) || IsDelimiter (c)) {
                             break;
                         }
                         ++end;
