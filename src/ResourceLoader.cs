@@ -36,10 +36,10 @@ public class ResourceLoader
             return DicResourceLoad[strName];
         }
 
-        Transform obj = Resources.Load<Transform>(string.Format(PrefabPath, strName));
-        DicResourceLoad.Add(strName, obj);
+        Transform prefab = Resources.Load<Transform>(string.Format(PrefabPath, strName));
+        DicResourceLoad.Add(strName, prefab);
 
-        return obj;
+        return prefab;
     }
 
     // 원본 읽기
@@ -51,10 +51,10 @@ public class ResourceLoader
             return DicImageResourceLoad[strName];
         }
 
-        Sprite obj = Resources.Load<Sprite>(string.Format(ImagePath, strName));
-        DicImageResourceLoad.Add(strName, obj);
+        Sprite sprite = Resources.Load<Sprite>(string.Format(ImagePath, strName));
+        DicImageResourceLoad.Add(strName, sprite);
 
-        return obj;
+        return sprite;
     }
 
     public Texture GetLoadResourcesTexture(string strName)
@@ -64,9 +64,9 @@ public class ResourceLoader
         {
             return DicTextureResourceLoad[strName];
         }
-        Texture obj = Resources.Load<Texture>(string.Format(ImagePath, strName));
-        DicTextureResourceLoad.Add(strName, obj);
+        Texture texture = Resources.Load<Texture>(string.Format(ImagePath, strName));
+        DicTextureResourceLoad.Add(strName, texture);
 
-        return obj;
+        return texture;
     }
 }
