@@ -22,7 +22,7 @@ public class TableAttendanceReward : ITable
                 instance = new TableAttendanceReward();
                 // Only the first access loads; if that load fails the instance stays cached with a
                 // null list and later lookups throw.
-                instance.LoadItemDB();
+                instance.LoadAttendanceRewardDB();
             }
 
             return instance;
@@ -50,15 +50,15 @@ public class TableAttendanceReward : ITable
 
     public override void LoadDataTable()
     {
-        ReadDataTable_AssetBundle("AttendanceReward_Database", ReadUITextDataTable);
+        ReadDataTable_AssetBundle("AttendanceReward_Database", ReadAttendanceRewardDataTable);
 
     }
 
-    public void LoadItemDB()
+    public void LoadAttendanceRewardDB()
     {
         if (null == s_dbAttendanceRewardlist)
         {
-            TableLoader.ReadDataTable_Resource("AttendanceReward_Database", ReadUITextDataTable);
+            TableLoader.ReadDataTable_Resource("AttendanceReward_Database", ReadAttendanceRewardDataTable);
         }
     }
 
@@ -66,7 +66,7 @@ public class TableAttendanceReward : ITable
     /// Replaces the list before decoding, so a failed decode leaves a partly filled list in place
     /// of any earlier one.
     /// </summary>
-    private bool ReadUITextDataTable(BinaryDecoder decoder)
+    private bool ReadAttendanceRewardDataTable(BinaryDecoder decoder)
     {
         s_dbAttendanceRewardlist = new db.DB_AttendanceRewardList();
         if (false == s_dbAttendanceRewardlist.Decode(decoder))

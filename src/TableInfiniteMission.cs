@@ -20,7 +20,7 @@ public class TableInfiniteMission : ITable
             {
                 instance = new TableInfiniteMission();
                 // Loads once; a failed load is not retried here and leaves the list null.
-                instance.LoadItemDB();
+                instance.LoadInfiniteMissionDB();
             }
 
             return instance;
@@ -48,19 +48,19 @@ public class TableInfiniteMission : ITable
 
     public override void LoadDataTable()
     {
-        ReadDataTable_AssetBundle("InfiniteMission_Database", ReadUITextDataTable);
+        ReadDataTable_AssetBundle("InfiniteMission_Database", ReadInfiniteMissionDataTable);
 
     }
 
-    public void LoadItemDB()
+    public void LoadInfiniteMissionDB()
     {
         if (null == s_dbInfiniteMissionlist)
         {
-            TableLoader.ReadDataTable_Resource("InfiniteMission_Database", ReadUITextDataTable);
+            TableLoader.ReadDataTable_Resource("InfiniteMission_Database", ReadInfiniteMissionDataTable);
         }
     }
 
-    private bool ReadUITextDataTable(BinaryDecoder decoder)
+    private bool ReadInfiniteMissionDataTable(BinaryDecoder decoder)
     {
         s_dbInfiniteMissionlist = new db.DB_InfiniteMissionList();
         if (false == s_dbInfiniteMissionlist.Decode(decoder))

@@ -50,7 +50,7 @@ public class TableItem : ITable
 
     public override void LoadDataTable()
     {
-        ReadDataTable_AssetBundle("Item_Database", ReadUITextDataTable);
+        ReadDataTable_AssetBundle("Item_Database", ReadItemDataTable);
 
     }
 
@@ -58,11 +58,11 @@ public class TableItem : ITable
     {
         if (null == s_dbItemlist)
         {
-            TableLoader.ReadDataTable_Resource("Item_Database", ReadUITextDataTable);
+            TableLoader.ReadDataTable_Resource("Item_Database", ReadItemDataTable);
         }
     }
 
-    private bool ReadUITextDataTable(BinaryDecoder decoder)
+    private bool ReadItemDataTable(BinaryDecoder decoder)
     {
         s_dbItemlist = new db.DB_ItemList();
         if (false == s_dbItemlist.Decode(decoder))

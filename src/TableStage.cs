@@ -25,7 +25,7 @@ public class TableStage : ITable
             if (null == instance)
             {
                 instance = new TableStage();
-                instance.LoadUITextDB();
+                instance.LoadStageDB();
             }
 
             return instance;
@@ -41,7 +41,7 @@ public class TableStage : ITable
 
         // Unlike the other tables, this always loads from Resources and does nothing when the
         // stage list is already loaded.
-        instance.LoadUITextDB();
+        instance.LoadStageDB();
     }
 
     protected override void Read_PostProcess()
@@ -55,19 +55,19 @@ public class TableStage : ITable
 
     public override void LoadDataTable()
     {
-        ReadDataTable_AssetBundle("Stage_Database", ReadUITextDataTable);
+        ReadDataTable_AssetBundle("Stage_Database", ReadStageDataTable);
 
     }
 
-    public void LoadUITextDB()
+    public void LoadStageDB()
     {
         if (null == s_dbStageAlllist)
         {
-            TableLoader.ReadDataTable_Resource("Stage_Database", ReadUITextDataTable);
+            TableLoader.ReadDataTable_Resource("Stage_Database", ReadStageDataTable);
         }
     }
 
-    private bool ReadUITextDataTable(BinaryDecoder decoder)
+    private bool ReadStageDataTable(BinaryDecoder decoder)
     {
         // All lists are rebuilt on each read, so earlier results are dropped even when decoding
         // fails.
