@@ -53,8 +53,8 @@ public class BallVader_Stage_Board : MonoBehaviour, IEventListener
         CFireBaseManager.Get._logUseAddBall = 0;
         CFireBaseManager.Get._logUseReset = 0;
         CFireBaseManager.Get._logPlayResetCount = 0;
-        stageInfoMap = TableStageMap.Get.LoadUITextDB(dbStage.prefabName);
-        stageInfoProperty = TableStageProperty.Get.LoadUITextDB(dbStage.prefabName);
+        stageInfoMap = TableStageMap.Get.LoadStageMapDB(dbStage.prefabName);
+        stageInfoProperty = TableStageProperty.Get.LoadStagePropertyDB(dbStage.prefabName);
 
         EventManager.Get.SendGameEvent(GameEventType.InitProgressBar, stageIdx);
 

@@ -54,7 +54,7 @@ public class TableStageMap
         parser = null;
     }
 
-    public List<List<int>> LoadUITextDB(string fileName)
+    public List<List<int>> LoadStageMapDB(string fileName)
     {
         List<List<int>> _listCellType = new List<List<int>>();
 

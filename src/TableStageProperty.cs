@@ -68,7 +68,7 @@ public class TableStageProperty
         parser = null;
     }
 
-    public Dictionary<int, StageProperty> LoadUITextDB(string fileName)
+    public Dictionary<int, StageProperty> LoadStagePropertyDB(string fileName)
     {
         Dictionary<int, StageProperty> _DicstageProperty = new Dictionary<int, StageProperty>();
 

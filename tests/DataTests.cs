@@ -71,8 +71,8 @@ public class DataTests
         foreach (int number in numbers)
         {
             string prefabName = TableStage.Get.GetStage(number).prefabName;
-            List<List<int>> map = TableStageMap.Get.LoadUITextDB(prefabName);
-            Dictionary<int, StageProperty> properties = TableStageProperty.Get.LoadUITextDB(prefabName);
+            List<List<int>> map = TableStageMap.Get.LoadStageMapDB(prefabName);
+            Dictionary<int, StageProperty> properties = TableStageProperty.Get.LoadStagePropertyDB(prefabName);
             Assert.NotEmpty(map);
             Assert.Equal(CellType.None, properties[0].cellType);
             foreach (List<int> line in map)
