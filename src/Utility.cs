@@ -212,10 +212,10 @@ public static class Utility
     }
 
     // move transfrom
-    public static void DOMove(this Transform transform, Vector3 startPosition, Vector3 endposition, float time = 1.0f, float delay = 0)
+    public static void DOMove(this Transform transform, Vector3 startPosition, Vector3 endPosition, float time = 1.0f, float delay = 0)
     {
         MonoBehaviour mono = transform.GetComponent<MonoBehaviour>();
-        mono.StartCoroutine(DOMoveCoroutine(transform, startPosition, endposition, time, delay));
+        mono.StartCoroutine(DOMoveCoroutine(transform, startPosition, endPosition, time, delay));
     }
 
     public static IEnumerator DOMoveCoroutine(Transform transform, Vector3 startPosition, Vector3 endPosition, float time = 1.0f, float delay = 1.0f)
