@@ -133,7 +133,7 @@ public class BallVader_Infinite_Board : BallVader_Stage_Board
 				UIPopupManager.Get.Show("UI_Stage_OneShot_Reslult", TurnCount, GPGSManager.Get.GetPlayerPrefsScore("INFINITE_LEADERBOARD_ID"));
 				CFireBaseManager.Get._StageEndTime = System.DateTime.Now.ToString("dd-HH-mm-ss");
 				CFireBaseManager.Get.EventAnalyticInfinitePlay(TurnCount, CFireBaseManager.Get._StageStartTime, CFireBaseManager.Get._StageEndTime, CFireBaseManager.Get._logUseBreaker, CFireBaseManager.Get._logUseAddBall,
-					CFireBaseManager.Get._logHaveBreaker, CFireBaseManager.Get._logHaveAddBall, CFireBaseManager.Get._logHaveAReset);
+					CFireBaseManager.Get._logHaveBreaker, CFireBaseManager.Get._logHaveAddBall, CFireBaseManager.Get._logHaveReset);
 			}
 		}
         else

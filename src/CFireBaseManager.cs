@@ -20,7 +20,7 @@ public class CFireBaseManager
     public string _logResult;
     public int _logHaveAddBall;
     public int _logHaveBreaker;
-    public int _logHaveAReset;
+    public int _logHaveReset;
     public int _OneShotPlayCount;
     public int _InfiniteCount;
 

@@ -16,8 +16,8 @@ public class GameManager : MonoBehaviour
     const int RewardVideoCoolTime = 300;
 
     // What sharing on Facebook gives, once.
-    const ItemType FaecebookShareRewardItem = ItemType.Item_Breaker;
-    const int FaecebookShareRewardCount = 3;
+    const ItemType FacebookShareRewardItem = ItemType.Item_Breaker;
+    const int FacebookShareRewardCount = 3;
 
     public PlayerInfo playerInfo = new PlayerInfo();
 
@@ -149,7 +149,7 @@ public class GameManager : MonoBehaviour
     {
         CFireBaseManager.Get._logHaveBreaker = ItemValue("Item_Breaker");
         CFireBaseManager.Get._logHaveAddBall = ItemValue("Item_AddBall");
-        CFireBaseManager.Get._logHaveAReset = ItemValue("Item_Reset");
+        CFireBaseManager.Get._logHaveReset = ItemValue("Item_Reset");
     }
 
     /// <summary>
@@ -233,19 +233,19 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetInt("InfinityClick", 1);
     }
 
-    public bool IsFaecebookShareReward()
+    public bool IsFacebookShareReward()
     {
         return PlayerPrefs.GetInt("FaecebookShareReward", 0) == 1;
     }
 
-    public void AddFaecebookShareReward()
+    public void AddFacebookShareReward()
     {
-        if (IsFaecebookShareReward())
+        if (IsFacebookShareReward())
             return;
 
         PlayerPrefs.SetInt("FaecebookShareReward", 1);
-        GetItem(FaecebookShareRewardItem.ToString(), FaecebookShareRewardCount);
-        MessageBox.ShowFaecebookShareReward();
+        GetItem(FacebookShareRewardItem.ToString(), FacebookShareRewardCount);
+        MessageBox.ShowFacebookShareReward();
     }
     #endregion
 

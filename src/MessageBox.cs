@@ -27,7 +27,7 @@ public class MessageBox {
         UIPopupManager.Get.Show("UI_MessageIcon", closeButtonCallback, itemType);
     }
 
-    public static void ShowFaecebookShareReward()
+    public static void ShowFacebookShareReward()
     {
         // The explicit cast passes a null args array rather than an array holding one null.
         UIPopupManager.Get.Show("UI_FacebookShareReward", (object[])null);

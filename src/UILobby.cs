@@ -102,7 +102,7 @@ public class UILobby : UIPopup
         }
 
         // The share button stays hidden once the share reward has been given.
-        shareBtn.gameObject.SetActive(GameManager.Get.IsFaecebookShareReward() == false);
+        shareBtn.gameObject.SetActive(GameManager.Get.IsFacebookShareReward() == false);
 
         // 출석 보상
         if(GameManager.Get.IsAttendReward() == true)
@@ -242,7 +242,7 @@ public class UILobby : UIPopup
             {
                 if (isSuccess)
                 {
-                    GameManager.Get.AddFaecebookShareReward();
+                    GameManager.Get.AddFacebookShareReward();
                     shareBtn.gameObject.SetActive(false);
                 }
             });

@@ -92,7 +92,7 @@ public class UIStageSuccessResult : UIPopup
 
 		CFireBaseManager.Get._StageEndTime = DateTime.Now.ToString ("dd-HH-mm-ss");
 		CFireBaseManager.Get._logResult = "CLEAR";
-		CFireBaseManager.Get.EventAnalyticStageLog (CFireBaseManager.Get._CurrentStage, CFireBaseManager.Get._StageStartTime, CFireBaseManager.Get._StageEndTime, CFireBaseManager.Get._logResult, CFireBaseManager.Get._logUseBreaker, CFireBaseManager.Get._logUseAddBall, CFireBaseManager.Get._logUseReset, CFireBaseManager.Get._logHaveBreaker, CFireBaseManager.Get._logHaveAddBall, CFireBaseManager.Get._logHaveAReset);
+		CFireBaseManager.Get.EventAnalyticStageLog (CFireBaseManager.Get._CurrentStage, CFireBaseManager.Get._StageStartTime, CFireBaseManager.Get._StageEndTime, CFireBaseManager.Get._logResult, CFireBaseManager.Get._logUseBreaker, CFireBaseManager.Get._logUseAddBall, CFireBaseManager.Get._logUseReset, CFireBaseManager.Get._logHaveBreaker, CFireBaseManager.Get._logHaveAddBall, CFireBaseManager.Get._logHaveReset);
 
 		System.GC.Collect ();
 	}
